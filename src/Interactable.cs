@@ -1,0 +1,41 @@
+using UnityEngine;
+
+public class Interactable : MonoBehaviour
+{
+    public bool Music = true;
+    public AudioClip[] voices;
+    public bool switchLight = false;
+    public GameObject thingToSwitch;
+
+    /// <summary>
+    /// Music takes priority, and switchLight is only checked when Music is false.
+    /// </summary>
+    public void Interact(Vector3 position)
+    {
+        if (Music == true)
+        {
+            // voices must not be empty here. The int Random.Range excludes its upper bound, so an
+            // empty array still yields index 0.
+            AudioManager.Instance.PlayGlobalAudio(voices[Random.Range(0, voices.Length)]);
+            FxManager.Instance.PlayGloabalPs(FxManager.Instance.musicPs, position);
+        }
+        else
+        {
+            if (switchLight == true)
+            {
+                // The toggle reads activeInHierarchy, so under an inactive parent this always sets
+                // the object active.
+                thingToSwitch.SetActive(!thingToSwitch.activeInHierarchy);
+                if(voices.Length > 0)
+                {
+                    AudioManager.Instance.PlayGlobalAudio(voices[0]);
+                }
+            }
+        }
+    }
+
+    public void InteractAt(Vector3 position)
+    {
+        Interact(position);
+    }
+}
