@@ -8,6 +8,7 @@ public class BillboardManager : MonoBehaviour
 
 	private void Start()
 	{
+		InvokeRepeating("FaceBillboards", 0f, 0.5f);
 	}
 
 	private void FaceBillboards()

@@ -1,0 +1,28 @@
+using UnityEngine;
+
+public class ShareImage : MonoBehaviour
+{
+	private string ScreenShotPath
+	{
+		get { return Application.persistentDataPath + "/Selfie.png"; }
+	}
+
+	public void CaptureScreenShot()
+	{
+		ScreenCapture.CaptureScreenshot(ScreenShotPath);
+	}
+
+	/// <summary>
+	/// Asks the Android activity to share the captured file.
+	/// </summary>
+	public void ShareScreenShot()
+	{
+		using (AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		{
+			using (AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
+			{
+				activity.Call("ShareImage", ScreenShotPath);
+			}
+		}
+	}
+}
