@@ -119,6 +119,7 @@ public static class Program
         gm.cash = Prefab("Cash");
         GameObject body = Make("Player", r, typeof(CapsuleCollider), typeof(Player), typeof(PlayerController), typeof(Shooter));
         body.tag = "Player";
+        body.GetComponent<CapsuleCollider>().center = new Vector3(0f, 1f, 0f);
         gm.player = body.GetComponent<Player>();
         gm.player.controller = body.GetComponent<PlayerController>();
         gm.player.selfieCam = Off("SelfieCam", body.transform).AddComponent<Camera>();
