@@ -8,7 +8,7 @@ public class MenuTests
 {
     static string[] Calls => AndroidJavaObject.calls.Select(c => c.method).ToArray();
     static (int, int) Res => (Screen.width, Screen.height);
-    static ProgressManager PM => ProgressManager.Instance;
+    static ProgressManager Progress => ProgressManager.Instance;
 
     static MenuUI Menu()
     {
@@ -73,10 +73,10 @@ public class MenuTests
         var m = Program.menu;
         Assert.Single(m.backs, g => g.activeSelf);
         Assert.Single(m.peeps, g => g.activeSelf);
-        Assert.Equal((6, 0.5f, ShadowQuality.HardOnly), (QualitySettings.GetQualityLevel(), PM.drawDistanceMultiplyer, QualitySettings.shadows));
-        Assert.True(PM.shadowStatus && m.shadowTGL.isOn && m.fpsToggle.isOn && !m.SMKToggle.isOn);
+        Assert.Equal((6, 0.5f, ShadowQuality.HardOnly), (QualitySettings.GetQualityLevel(), Progress.drawDistanceMultiplyer, QualitySettings.shadows));
+        Assert.True(Progress.shadowStatus && m.shadowTGL.isOn && m.fpsToggle.isOn && !m.SMKToggle.isOn);
         Assert.Equal((1170, 540), Res);
-        Assert.Equal((20f, 20f, 1f, 1f), (PM.sensitivity, m.senSlider.value, m.ResSlider.value, Time.timeScale));
+        Assert.Equal((20f, 20f, 1f, 1f), (Progress.sensitivity, m.senSlider.value, m.ResSlider.value, Time.timeScale));
         Assert.Equal(new[] { "ShowBanner" }, AndroidJavaObject.calls.Select(c => c.method));
     }
 
@@ -90,8 +90,8 @@ public class MenuTests
             {
                 SystemInfo.systemMemorySize = mb;
                 var m = Menu();
-                Assert.Equal((q, sh, sh), (PM.qualityLevel, m.shadowTGL.isOn, QualitySettings.shadows == ShadowQuality.HardOnly));
-                Assert.Equal((1755, 810, 12.5f), (Screen.width, Screen.height, PM.sensitivity));
+                Assert.Equal((q, sh, sh), (Progress.qualityLevel, m.shadowTGL.isOn, QualitySettings.shadows == ShadowQuality.HardOnly));
+                Assert.Equal((1755, 810, 12.5f), (Screen.width, Screen.height, Progress.sensitivity));
                 Assert.True(m.SMKToggle.isOn && !m.fpsToggle.isOn);
             }
         }
@@ -105,7 +105,7 @@ public class MenuTests
         foreach (var (a, dm, x) in new[] { (1, .5f, -187f), (2, 1f, 12f), (3, 3f, 208f), (0, 0f, 0f) })
         {
             m.SetQuality(a);
-            Assert.Equal((a + 5, dm, a, a), (QualitySettings.GetQualityLevel(), PM.drawDistanceMultiplyer, PM.qualityLevel, P.GetInt(K.Quality)));
+            Assert.Equal((a + 5, dm, a, a), (QualitySettings.GetQualityLevel(), Progress.drawDistanceMultiplyer, Progress.qualityLevel, P.GetInt(K.Quality)));
             Assert.Equal(new Vector3(x, -68, 0), m.qualitySelecter.anchoredPosition3D);
         }
         foreach (bool on in new[] { true, false })
@@ -120,22 +120,22 @@ public class MenuTests
             QualitySettings.shadows = ShadowQuality.All;
             m.SetQuality(2);
             Assert.Equal(q, QualitySettings.shadows);
-            Assert.Equal((on, on, !on), (PM.shadowStatus, PM.ShowFps, PM.SMKs));
+            Assert.Equal((on, on, !on), (Progress.shadowStatus, Progress.ShowFps, Progress.SMKs));
             int i = on ? 1 : 0;
             Assert.Equal((i, i, 1 - i), (P.GetInt(K.Shadow), P.GetInt(K.FPS), P.GetInt(K.SMK)));
         }
         m.ApplySensitivity(30f);
-        Assert.Equal((30f, 30f), (PM.sensitivity, P.GetFloat(K.Sensitivity)));
+        Assert.Equal((30f, 30f), (Progress.sensitivity, P.GetFloat(K.Sensitivity)));
     }
 
     [Fact]
     public void ResolutionStepsAndCap()
     {
         var m = Menu();
-        Assert.Equal(new Vector2(2340, 1080), PM.maxRes);
+        Assert.Equal(new Vector2(2340, 1080), Progress.maxRes);
         foreach (var (w, h, a, r) in new[] { (2340, 1080, 1, (1170, 540)), (2340, 1080, 2, (1755, 810)), (2340, 1080, 3, (2340, 1080)), (2560, 1440, 1, (960, 540)), (2560, 1440, 2, (1440, 810)), (2560, 1440, 0, (1920, 1080)) })
         {
-            PM.maxRes = new Vector2(w, h);
+            Progress.maxRes = new Vector2(w, h);
             m.ApplyResolution(a);
             Assert.Equal(r, Res);
             Assert.Equal(a, P.GetInt(K.Resolution));
@@ -155,7 +155,7 @@ public class MenuTests
         m.ShowSettings(false);
         Assert.False(an.GetBool("ShowSettings"));
         Assert.Equal((1170, 540), Res);
-        Assert.Equal((30f, 1), (PM.sensitivity, P.GetInt(K.Resolution)));
+        Assert.Equal((30f, 1), (Progress.sensitivity, P.GetInt(K.Resolution)));
         Assert.Equal(new[] { "ShowAD2" }, Calls);
     }
 
@@ -171,7 +171,7 @@ public class MenuTests
         m.ShowSettings(false);
         m.Exit();
         Assert.False(an.GetBool("ShowSettings"));
-        Assert.Equal(12.5f, PM.sensitivity);
+        Assert.Equal(12.5f, Progress.sensitivity);
         Assert.Equal(new[] { "ShowAD2" }, Calls);
         Host.Run(0.9f);
         Assert.Null(GameObject.Find("GameManager"));

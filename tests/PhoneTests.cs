@@ -7,21 +7,21 @@ using O = UnityEngine.Object;
 
 public class PhoneTests
 {
-    static IDude P;
-    static GameManager G => GameManager.Instance;
-    static UIManager U => UIManager.Instance;
-    static Bank B => Bank.Instance;
-    static AudioManager A => AudioManager.Instance;
-    static System.Collections.Generic.List<AudioClip> S => A.GetComponent<AudioSource>().oneShots;
-    static string[] C => AndroidJavaObject.calls.Select(c => c.method).ToArray();
-    static GameObject F(string n) => GameObject.Find(n + "(Clone)");
+    static IDude Phone;
+    static GameManager Game => GameManager.Instance;
+    static UIManager Ui => UIManager.Instance;
+    static Bank Money => Bank.Instance;
+    static AudioManager Sound => AudioManager.Instance;
+    static System.Collections.Generic.List<AudioClip> Shots => Sound.GetComponent<AudioSource>().oneShots;
+    static string[] Calls => AndroidJavaObject.calls.Select(c => c.method).ToArray();
+    static GameObject Spawned(string n) => GameObject.Find(n + "(Clone)");
 
     static void Go()
     {
         Program.EnterGame();
-        P = Program.phone;
+        Phone = Program.phone;
         AndroidJavaObject.calls.Clear();
-        S.Clear();
+        Shots.Clear();
     }
 
     [Fact]
@@ -30,46 +30,46 @@ public class PhoneTests
         Go();
         foreach (var (c, s) in new[] { ("GIANTS", 2f), ("Tiny", .5f), ("normal", 1f) })
         {
-            U.messageText.text = "";
-            U.cheatInput.text = c;
-            if (s < 1) P.CheckCheatCode(); else P.ProcessEnteredCheat();
-            Assert.Equal("Cheat Activated!", U.messageText.text);
+            Ui.messageText.text = "";
+            Ui.cheatInput.text = c;
+            if (s < 1) Phone.CheckCheatCode(); else Phone.ProcessEnteredCheat();
+            Assert.Equal("Cheat Activated!", Ui.messageText.text);
             Assert.All(AIManager.Instance.alivePeople, p => Assert.Equal(Vector3.one * s, p.localScale));
         }
-        Assert.Equal(3, S.Count(x => x == A.DigiButton));
+        Assert.Equal(3, Shots.Count(x => x == Sound.DigiButton));
     }
 
     [Fact]
     public void CoinsBuyChairAndFormulaAndAdsGiveCoins()
     {
         Go();
-        P.Click_GetFreeCoins();
-        P.Click_WatchCoinVideo();
-        Assert.Equal(new[] { "coinvideo", "coinvideo" }, C);
-        Assert.Equal(100, B.MyMoney);
-        P.coinvideo_CallBack();
-        P.Click_CollectCoins();
-        Assert.Equal(500, B.MyMoney);
-        Assert.Equal("$500", U.moneyText.text);
-        B.MyMoney = 2800;
+        Phone.Click_GetFreeCoins();
+        Phone.Click_WatchCoinVideo();
+        Assert.Equal(new[] { "coinvideo", "coinvideo" }, Calls);
+        Assert.Equal(100, Money.MyMoney);
+        Phone.coinvideo_CallBack();
+        Phone.Click_CollectCoins();
+        Assert.Equal(500, Money.MyMoney);
+        Assert.Equal("$500", Ui.moneyText.text);
+        Money.MyMoney = 2800;
         foreach (var (b, n, m) in new (Action, string, int)[] {
-            (P.GetChair_Coins, "chair", 2401), (P.Click_BuyChairWithCoins, "chair", 2002),
-            (P.GetFormulaCar_Coins, "formula", 1002), (P.GetFormula_Coins, "formula", 2) })
+            (Phone.GetChair_Coins, "chair", 2401), (Phone.Click_BuyChairWithCoins, "chair", 2002),
+            (Phone.GetFormulaCar_Coins, "formula", 1002), (Phone.GetFormula_Coins, "formula", 2) })
         {
             b();
-            Assert.Equal(m, B.MyMoney);
-            Assert.Equal("$" + m, U.moneyText.text);
-            O.Destroy(F(n));
+            Assert.Equal(m, Money.MyMoney);
+            Assert.Equal("$" + m, Ui.moneyText.text);
+            O.Destroy(Spawned(n));
             Host.RunFrame(.02f);
         }
-        Assert.Equal(6, S.Count(x => x == A.DigiButton));
+        Assert.Equal(6, Shots.Count(x => x == Sound.DigiButton));
     }
 
     [Fact]
     public void EachOrderSpawnsItsVehicleAfterCallback()
     {
         Go();
-        G.player.transform.position = new Vector3(3, 0, 0);
+        Game.player.transform.position = new Vector3(3, 0, 0);
         Program.look.SetYaw(90);
         Host.Run(3);
         int i = 0;
@@ -79,18 +79,18 @@ public class PhoneTests
             "OrderCycle", "RequestCycle" })
         {
             string v = b.Replace("Order", "").Replace("Request", "").Replace("Buy", "").Replace("Board", "").ToLower();
-            typeof(IDude).GetMethod("Click_" + b).Invoke(P, null);
-            Assert.Equal("carvideo", C.Last());
-            if (i++ % 2 == 0) P.carvideo_CallBack(); else P.SpawnActualCar();
+            typeof(IDude).GetMethod("Click_" + b).Invoke(Phone, null);
+            Assert.Equal("carvideo", Calls.Last());
+            if (i++ % 2 == 0) Phone.carvideo_CallBack(); else Phone.SpawnActualCar();
             Host.Run(.06f);
-            Assert.Null(F(v));
+            Assert.Null(Spawned(v));
             Host.Run(.1f);
-            Assert.True(Vector3.Distance(new Vector3(8, 0, 0), F(v).transform.position) < .01f);
-            O.Destroy(F(v));
+            Assert.True(Vector3.Distance(new Vector3(8, 0, 0), Spawned(v).transform.position) < .01f);
+            O.Destroy(Spawned(v));
             Host.RunFrame(.02f);
         }
-        Assert.Equal(20, C.Length);
-        Assert.Equal(20, S.Count(x => x == A.DigiButton));
+        Assert.Equal(20, Calls.Length);
+        Assert.Equal(20, Shots.Count(x => x == Sound.DigiButton));
     }
 
     [Fact]
@@ -99,69 +99,69 @@ public class PhoneTests
         Go();
         foreach (string c in new[] { "giant", " giants", "" })
         {
-            U.cheatInput.text = c;
-            P.ProcessEnteredCheat();
-            Assert.Equal("Wrong Cheat!", U.messageText.text);
+            Ui.cheatInput.text = c;
+            Phone.ProcessEnteredCheat();
+            Assert.Equal("Wrong Cheat!", Ui.messageText.text);
         }
         Assert.All(AIManager.Instance.alivePeople, p => Assert.Equal(Vector3.one, p.localScale));
-        S.Clear();
-        B.MyMoney = 399;
-        P.GetChair_Coins();
-        P.Click_BuyChairWithCoins();
-        B.MyMoney = 1000;
-        P.GetFormulaCar_Coins();
-        P.GetFormula_Coins();
+        Shots.Clear();
+        Money.MyMoney = 399;
+        Phone.GetChair_Coins();
+        Phone.Click_BuyChairWithCoins();
+        Money.MyMoney = 1000;
+        Phone.GetFormulaCar_Coins();
+        Phone.GetFormula_Coins();
         Host.Run(.2f);
-        Assert.Equal(1000, B.MyMoney);
-        Assert.Null(F("chair"));
-        Assert.Null(F("formula"));
-        Assert.Empty(S);
-        P.Click_OrderLambo();
+        Assert.Equal(1000, Money.MyMoney);
+        Assert.Null(Spawned("chair"));
+        Assert.Null(Spawned("formula"));
+        Assert.Empty(Shots);
+        Phone.Click_OrderLambo();
         Host.Run(2f);
-        Assert.Null(F("lambo"));
-        O.Destroy(B.gameObject);
+        Assert.Null(Spawned("lambo"));
+        O.Destroy(Money.gameObject);
         Host.RunFrame(.02f);
-        P.GetChair_Coins();
-        P.GetFormulaCar_Coins();
-        Assert.Null(F("chair"));
+        Phone.GetChair_Coins();
+        Phone.GetFormulaCar_Coins();
+        Assert.Null(Spawned("chair"));
     }
 
     [Fact]
     public void SelfieCameraFacesPlayerFlipsAndZooms()
     {
         Go();
-        Camera cam = G.player.selfieCam;
-        PlayerController pc = G.player.controller;
-        P.OpenSelfieCamera(true);
+        Camera cam = Game.player.selfieCam;
+        PlayerController pc = Game.player.controller;
+        Phone.OpenSelfieCamera(true);
         Assert.True(cam.gameObject.activeSelf);
-        Assert.True(U.selfieUi.activeSelf);
+        Assert.True(Ui.selfieUi.activeSelf);
         Assert.Equal(180, cam.transform.localEulerAngles.y);
         Assert.Equal(-1, pc.inverseDirection);
-        U.camSLider.value = .5f;
-        P.SetCamZoom();
+        Ui.camSLider.value = .5f;
+        Phone.SetCamZoom();
         Assert.Equal(45, cam.fieldOfView);
-        U.camSLider.value = 1;
-        P.SetSelfieZoom();
+        Ui.camSLider.value = 1;
+        Phone.SetSelfieZoom();
         Assert.Equal(30, cam.fieldOfView);
-        Assert.Equal(2, S.Count(x => x == A.tick));
-        P.SwitchCameraMode();
+        Assert.Equal(2, Shots.Count(x => x == Sound.tick));
+        Phone.SwitchCameraMode();
         Assert.Equal(0, cam.transform.localEulerAngles.y);
         Assert.Equal(1, pc.inverseDirection);
         Assert.Equal(60, cam.fieldOfView);
-        Assert.Equal(0, U.camSLider.value);
-        P.ToggleCameraDirection();
+        Assert.Equal(0, Ui.camSLider.value);
+        Phone.ToggleCameraDirection();
         Assert.Equal(180, cam.transform.localEulerAngles.y);
         Assert.Equal(-1, pc.inverseDirection);
-        P.OpenSelfieCamera(false);
+        Phone.OpenSelfieCamera(false);
         Assert.Equal(180, cam.transform.localEulerAngles.y);
         Assert.False(cam.gameObject.activeSelf);
-        Assert.False(U.selfieUi.activeSelf);
-        P.SwitchCameraMode();
-        P.Click_PhotoBooth(true);
+        Assert.False(Ui.selfieUi.activeSelf);
+        Phone.SwitchCameraMode();
+        Phone.Click_PhotoBooth(true);
         Assert.Equal(180, cam.transform.localEulerAngles.y);
         Assert.Equal(-1, pc.inverseDirection);
         Assert.True(cam.gameObject.activeSelf);
-        Assert.True(U.selfieUi.activeSelf);
+        Assert.True(Ui.selfieUi.activeSelf);
     }
 
     [Fact]
@@ -169,37 +169,37 @@ public class PhoneTests
     {
         Go();
         string f = Application.persistentDataPath + "/Selfie.png";
-        P.OpenSelfieCamera(true);
-        P.ShowShareScreen(true);
-        Assert.True(P.viewPic.activeSelf);
+        Phone.OpenSelfieCamera(true);
+        Phone.ShowShareScreen(true);
+        Assert.True(Phone.viewPic.activeSelf);
         Assert.Equal(0, Time.timeScale);
-        P.CapturePhoto();
-        Assert.False(U.selfieUi.activeSelf);
-        Assert.True(U.logo.activeSelf);
+        Phone.CapturePhoto();
+        Assert.False(Ui.selfieUi.activeSelf);
+        Assert.True(Ui.logo.activeSelf);
         Host.Run(1);
         Assert.False(File.Exists(f));
-        P.ToggleShareScreen(false);
-        Assert.False(P.viewPic.activeSelf);
+        Phone.ToggleShareScreen(false);
+        Assert.False(Phone.viewPic.activeSelf);
         Assert.Equal(1, Time.timeScale);
         Host.Run(.06f);
         Assert.True(File.Exists(f));
-        Assert.True(U.flash.activeSelf);
-        Assert.Contains(A.shutter, S);
-        Assert.True(U.logo.activeSelf);
+        Assert.True(Ui.flash.activeSelf);
+        Assert.Contains(Sound.shutter, Shots);
+        Assert.True(Ui.logo.activeSelf);
         Host.Run(.2f);
-        Assert.True(U.selfieUi.activeSelf);
-        Assert.False(U.logo.activeSelf);
-        Assert.False(U.flash.activeSelf);
+        Assert.True(Ui.selfieUi.activeSelf);
+        Assert.False(Ui.logo.activeSelf);
+        Assert.False(Ui.flash.activeSelf);
         File.Delete(f);
-        P.CaptureSelfie();
+        Phone.CaptureSelfie();
         Host.Run(.3f);
         Assert.True(File.Exists(f));
-        P.ToggleShareScreen(true);
+        Phone.ToggleShareScreen(true);
         Assert.Equal(0, Time.timeScale);
-        P.ShowShareScreen(false);
-        P.SharePhoto();
-        P.ShareCapturedPhoto();
-        Assert.Equal(new[] { "ShareImage", "ShareImage" }, C);
+        Phone.ShowShareScreen(false);
+        Phone.SharePhoto();
+        Phone.ShareCapturedPhoto();
+        Assert.Equal(new[] { "ShareImage", "ShareImage" }, Calls);
         Assert.All(AndroidJavaObject.calls, c => Assert.Equal(f, c.args.Single()));
     }
 
@@ -208,9 +208,9 @@ public class PhoneTests
     {
         Go();
         foreach (var (o, t, a) in new (Action<bool>, Action<bool>, GameObject)[] {
-            (P.Click_OpenCarApp, P.Click_ToggleCarApp, P.carApp),
-            (P.Click_OpenCoinApp, P.Click_ToggleCoinApp, P.coinApp),
-            (P.Click_OpenCheatsApp, P.Click_ToggleCheatsApp, P.cheatApp) })
+            (Phone.Click_OpenCarApp, Phone.Click_ToggleCarApp, Phone.carApp),
+            (Phone.Click_OpenCoinApp, Phone.Click_ToggleCoinApp, Phone.coinApp),
+            (Phone.Click_OpenCheatsApp, Phone.Click_ToggleCheatsApp, Phone.cheatApp) })
         {
             o(true);
             Assert.True(a.activeSelf);
@@ -221,15 +221,15 @@ public class PhoneTests
             t(false);
             Assert.False(a.activeSelf);
         }
-        Assert.Equal(12, S.Count(x => x == A.DigiButton));
-        P.Click_BuyCash(1);
-        P.Click_PurchaseCash(2);
-        P.Click_RemoveAds();
-        P.Click_OpenApp();
-        Assert.Equal(16, S.Count(x => x == A.DigiButton));
-        Assert.Equal(16, S.Count);
-        Assert.Equal(100, B.MyMoney);
-        Assert.Empty(C);
+        Assert.Equal(12, Shots.Count(x => x == Sound.DigiButton));
+        Phone.Click_BuyCash(1);
+        Phone.Click_PurchaseCash(2);
+        Phone.Click_RemoveAds();
+        Phone.Click_OpenApp();
+        Assert.Equal(16, Shots.Count(x => x == Sound.DigiButton));
+        Assert.Equal(16, Shots.Count);
+        Assert.Equal(100, Money.MyMoney);
+        Assert.Empty(Calls);
         Assert.Empty(Application.openedURLs);
     }
 }

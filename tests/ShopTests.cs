@@ -9,23 +9,23 @@ using Xunit;
 
 public class ShopTests
 {
-    static Inventory I => Inventory.Instance;
-    static Bank B => Bank.Instance;
-    static Shooter S => GameManager.Instance.shooter;
-    static T F<T>(PropertyDealer d, string n) => (T)typeof(PropertyDealer).GetField(n, (BindingFlags)36).GetValue(d);
-    static GameObject G(string n) => F<GameObject>(I.Dealers[0], n);
+    static Inventory Shop => Inventory.Instance;
+    static Bank Account => Bank.Instance;
+    static Shooter Shooter => GameManager.Instance.shooter;
+    static T Field<T>(PropertyDealer d, string n) => (T)typeof(PropertyDealer).GetField(n, (BindingFlags)36).GetValue(d);
+    static GameObject DealerPart(string n) => Field<GameObject>(Shop.Dealers[0], n);
     static void Reload() { SceneManager.LoadScene(2); Host.RunFrame(.02f); }
 
     [Fact]
     public void BankMoneyAndTime()
     {
         Program.EnterGame();
-        B.CollectMoney(50);
+        Account.CollectMoney(50);
         Assert.Equal("$150", UIManager.Instance.moneyText.text);
-        B.DeductMoney(120);
-        Assert.Equal(30, B.MyMoney);
+        Account.DeductMoney(120);
+        Assert.Equal(30, Account.MyMoney);
         Assert.Equal("$30", UIManager.Instance.moneyText.text);
-        string t = B.GetTime();
+        string t = Account.GetTime();
         Assert.Matches(@"^[A-Z][a-z]{2} {5}\d{1,2}:\d{1,2}$", t);
         Assert.StartsWith(DateTime.Today.DayOfWeek.ToString()[..3], t);
     }
@@ -34,24 +34,24 @@ public class ShopTests
     public void BuyAmmo()
     {
         Program.EnterGame();
-        Weapon g = S.CurrentGun;
-        I.BuyAmmo();
+        Weapon g = Shooter.CurrentGun;
+        Shop.BuyAmmo();
         Assert.Equal("12/72", g.bulletCounter.text);
         Assert.Equal("$0", UIManager.Instance.moneyText.text);
-        B.MyMoney = 100;
-        I.BuyAmmoOld();
+        Account.MyMoney = 100;
+        Shop.BuyAmmoOld();
         Assert.Equal("12/108", g.bulletCounter.text);
-        Assert.Equal(0, B.MyMoney);
+        Assert.Equal(0, Account.MyMoney);
     }
 
     [Fact]
     public void GrenadeAmmo()
     {
         Program.EnterGame();
-        Weapon g = S.CurrentGun = I.RealGuns[1];
-        foreach (Action buy in new Action[] { I.BuyAmmo, I.BuyAmmoOld })
+        Weapon g = Shooter.CurrentGun = Shop.RealGuns[1];
+        foreach (Action buy in new Action[] { Shop.BuyAmmo, Shop.BuyAmmoOld })
         {
-            B.MyMoney = 100;
+            Account.MyMoney = 100;
             g.loadedBullets = g.ammo = 0;
             g.fakeGrenade.SetActive(false);
             buy();
@@ -62,7 +62,7 @@ public class ShopTests
             buy();
             Assert.Equal("1/5", g.bulletCounter.text);
             Assert.False(g.fakeGrenade.activeSelf);
-            Assert.Equal(0, B.MyMoney);
+            Assert.Equal(0, Account.MyMoney);
         }
     }
 
@@ -70,18 +70,18 @@ public class ShopTests
     public void BuyGun()
     {
         Program.EnterGame();
-        B.MyMoney = 500;
-        I.BuyGun(I.guns[0]);
-        I.BuyGunOld(I.guns[1]);
+        Account.MyMoney = 500;
+        Shop.BuyGun(Shop.guns[0]);
+        Shop.BuyGunOld(Shop.guns[1]);
         for (int k = 0; k < 2; k++)
         {
-            Assert.False(I.RealGuns[k].IsLocked);
-            Assert.True(I.guns[k].bought);
-            Assert.Equal("SOLD", I.gunText[k].text);
-            Assert.Equal(I.soldColor, I.gunText[k].color);
-            Assert.Equal(I.guns[k].name, Social.reports[k].id);
+            Assert.False(Shop.RealGuns[k].IsLocked);
+            Assert.True(Shop.guns[k].bought);
+            Assert.Equal("SOLD", Shop.gunText[k].text);
+            Assert.Equal(Shop.soldColor, Shop.gunText[k].color);
+            Assert.Equal(Shop.guns[k].name, Social.reports[k].id);
         }
-        Assert.Equal(0, B.MyMoney);
+        Assert.Equal(0, Account.MyMoney);
         Assert.Equal("$0", UIManager.Instance.moneyText.text);
     }
 
@@ -92,47 +92,47 @@ public class ShopTests
         var log = new StringWriter();
         TextWriter err = Console.Error;
         Console.SetError(log);
-        B.MyMoney = 99;
-        I.BuyAmmo(); I.BuyAmmoOld();
-        S.CurrentGun = I.RealGuns[1];
-        B.MyMoney = 49;
-        I.BuyAmmo(); I.BuyAmmoOld();
-        B.MyMoney = 199;
-        I.BuyGun(I.guns[0]); I.BuyGunOld(I.guns[0]);
-        B.MyMoney = 499;
-        I.BuyProperty(); I.BuyPropertyOLD();
+        Account.MyMoney = 99;
+        Shop.BuyAmmo(); Shop.BuyAmmoOld();
+        Shooter.CurrentGun = Shop.RealGuns[1];
+        Account.MyMoney = 49;
+        Shop.BuyAmmo(); Shop.BuyAmmoOld();
+        Account.MyMoney = 199;
+        Shop.BuyGun(Shop.guns[0]); Shop.BuyGunOld(Shop.guns[0]);
+        Account.MyMoney = 499;
+        Shop.BuyProperty(); Shop.BuyPropertyOLD();
         Console.SetError(err);
-        Assert.Equal(36, I.RealGuns[0].ammo);
-        Assert.Equal(3, I.RealGuns[1].ammo);
+        Assert.Equal(36, Shop.RealGuns[0].ammo);
+        Assert.Equal(3, Shop.RealGuns[1].ammo);
         Assert.Equal(2, Regex.Matches(log.ToString(), "Not Enough Money").Count);
-        Assert.True(I.RealGuns[0].IsLocked);
-        Assert.False(I.guns[0].bought);
-        Assert.NotEqual("SOLD", I.gunText[0].text);
+        Assert.True(Shop.RealGuns[0].IsLocked);
+        Assert.False(Shop.guns[0].bought);
+        Assert.NotEqual("SOLD", Shop.gunText[0].text);
         Assert.Empty(Social.reports);
-        Assert.False(I.Dealers[0].bought);
-        Assert.False(G("unLockedProperty").activeSelf);
-        Assert.Equal(499, B.MyMoney);
+        Assert.False(Shop.Dealers[0].bought);
+        Assert.False(DealerPart("unLockedProperty").activeSelf);
+        Assert.Equal(499, Account.MyMoney);
     }
 
     [Fact]
     public void BuyProperty()
     {
-        foreach (Action buy in new Action[] { () => I.BuyProperty(), () => I.BuyPropertyOLD() })
+        foreach (Action buy in new Action[] { () => Shop.BuyProperty(), () => Shop.BuyPropertyOLD() })
         {
             Program.EnterGame();
-            B.MyMoney = 600;
-            Assert.True(G("lockedProperty").activeSelf);
+            Account.MyMoney = 600;
+            Assert.True(DealerPart("lockedProperty").activeSelf);
             buy();
-            Assert.True(I.Dealers[0].bought);
+            Assert.True(Shop.Dealers[0].bought);
             Assert.Equal("$100", UIManager.Instance.moneyText.text);
-            Assert.True(G("unLockedProperty").activeSelf);
-            Assert.False(G("lockedProperty").activeSelf);
-            Assert.Equal(.25f, G("BuygTower").transform.localScale.x);
-            Assert.Equal(.25f, G("prop").transform.localScale.x);
+            Assert.True(DealerPart("unLockedProperty").activeSelf);
+            Assert.False(DealerPart("lockedProperty").activeSelf);
+            Assert.Equal(.25f, DealerPart("BuygTower").transform.localScale.x);
+            Assert.Equal(.25f, DealerPart("prop").transform.localScale.x);
             Assert.True(File.Exists(Application.persistentDataPath + "/PDealer.poxel"));
             Host.Run(3.1f);
-            Assert.Equal(.025f, G("prop").transform.localScale.x);
-            Assert.Equal(.05f, G("sold").transform.localScale.x);
+            Assert.Equal(.025f, DealerPart("prop").transform.localScale.x);
+            Assert.Equal(.05f, DealerPart("sold").transform.localScale.x);
         }
     }
 
@@ -140,47 +140,47 @@ public class ShopTests
     public void DealerLabels()
     {
         Program.EnterGame();
-        PropertyDealer d = I.Dealers[0];
-        Assert.Equal("$500", F<UnityEngine.UI.Text>(d, "priceUI").text);
-        Assert.True(G("garage1Text").activeSelf);
-        Assert.False(G("garage2Text").activeSelf || G("parkingText").activeSelf);
+        PropertyDealer d = Shop.Dealers[0];
+        Assert.Equal("$500", Field<UnityEngine.UI.Text>(d, "priceUI").text);
+        Assert.True(DealerPart("garage1Text").activeSelf);
+        Assert.False(DealerPart("garage2Text").activeSelf || DealerPart("parkingText").activeSelf);
         d.hasGarage1 = false;
         d.hasGarage2 = d.hasParking = true;
         d.price = 7;
         d = UnityEngine.Object.Instantiate(d.gameObject, Vector3.zero, Quaternion.identity).GetComponent<PropertyDealer>();
         Host.RunFrame(.02f);
-        Assert.Equal("$7", F<UnityEngine.UI.Text>(d, "priceUI").text);
-        Assert.False(F<GameObject>(d, "garage1Text").activeSelf);
-        Assert.True(F<GameObject>(d, "garage2Text").activeSelf && F<GameObject>(d, "parkingText").activeSelf);
-        Assert.True(F<Garage>(d, "garage2").gameObject.activeSelf);
+        Assert.Equal("$7", Field<UnityEngine.UI.Text>(d, "priceUI").text);
+        Assert.False(Field<GameObject>(d, "garage1Text").activeSelf);
+        Assert.True(Field<GameObject>(d, "garage2Text").activeSelf && Field<GameObject>(d, "parkingText").activeSelf);
+        Assert.True(Field<Garage>(d, "garage2").gameObject.activeSelf);
     }
 
     [Fact]
     public void SaveAndLoad()
     {
-        foreach (Action save in new Action[] { () => I.SaveGameAll(), () => I.SaveInventoryAll() })
+        foreach (Action save in new Action[] { () => Shop.SaveGameAll(), () => Shop.SaveInventoryAll() })
         {
             Program.EnterGame();
-            B.MyMoney = 700;
-            I.BuyGun(I.guns[0]);
-            I.BuyProperty();
-            I.RealGuns[0].ammo = 20;
-            B.MyMoney = 42;
-            S.totalGrenades = 4;
-            I.garages[0].parkedCar = GameManager.Instance.lambo;
+            Account.MyMoney = 700;
+            Shop.BuyGun(Shop.guns[0]);
+            Shop.BuyProperty();
+            Shop.RealGuns[0].ammo = 20;
+            Account.MyMoney = 42;
+            Shooter.totalGrenades = 4;
+            Shop.garages[0].parkedCar = GameManager.Instance.lambo;
             save();
             Reload();
-            Assert.Equal(42, B.MyMoney);
-            Assert.True(I.guns[0].bought);
-            Assert.False(I.guns[1].bought || I.RealGuns[0].IsLocked);
-            Assert.True(I.RealGuns[1].IsLocked);
-            Assert.Equal(44, I.RealGuns[0].ammo);
-            Assert.Equal("SOLD", I.gunText[0].text);
-            Assert.Equal(I.soldColor, I.gunText[0].color);
-            Assert.Null(I.guns[0].GetComponent<BoxCollider>());
-            Assert.True(I.Dealers[0].bought);
-            Assert.True(G("unLockedProperty").activeSelf);
-            Assert.Equal(4, S.totalGrenades);
+            Assert.Equal(42, Account.MyMoney);
+            Assert.True(Shop.guns[0].bought);
+            Assert.False(Shop.guns[1].bought || Shop.RealGuns[0].IsLocked);
+            Assert.True(Shop.RealGuns[1].IsLocked);
+            Assert.Equal(44, Shop.RealGuns[0].ammo);
+            Assert.Equal("SOLD", Shop.gunText[0].text);
+            Assert.Equal(Shop.soldColor, Shop.gunText[0].color);
+            Assert.Null(Shop.guns[0].GetComponent<BoxCollider>());
+            Assert.True(Shop.Dealers[0].bought);
+            Assert.True(DealerPart("unLockedProperty").activeSelf);
+            Assert.Equal(4, Shooter.totalGrenades);
             Assert.Equal("lambo", PlayerPrefs.GetString("Garage1"));
             Assert.Equal("", PlayerPrefs.GetString("Garage2"));
         }
@@ -190,55 +190,55 @@ public class ShopTests
     public void OldSaves()
     {
         Program.EnterGame();
-        B.MyMoney = 42;
-        I.guns[1].bought = I.Dealers[0].bought = true;
-        I.RealGuns[1].ammo = 5;
-        I.SaveGameAll();
-        B.MyMoney = 0;
-        I.guns[1].bought = I.Dealers[0].bought = false;
-        I.LoadDataOld(); I.LoadMoneyOld(); I.LoadPropertyOld();
-        Assert.Equal(42, B.MyMoney);
-        Assert.True(I.guns[1].bought && I.Dealers[0].bought);
-        Assert.Equal(7, I.RealGuns[1].ammo);
-        B.MyMoney = 9;
-        I.guns[1].bought = I.Dealers[0].bought = false;
-        I.guns[0].bought = true;
-        I.SaveDataOld(); I.SaveMoneyOld(); I.SavePropertyOld();
+        Account.MyMoney = 42;
+        Shop.guns[1].bought = Shop.Dealers[0].bought = true;
+        Shop.RealGuns[1].ammo = 5;
+        Shop.SaveGameAll();
+        Account.MyMoney = 0;
+        Shop.guns[1].bought = Shop.Dealers[0].bought = false;
+        Shop.LoadDataOld(); Shop.LoadMoneyOld(); Shop.LoadPropertyOld();
+        Assert.Equal(42, Account.MyMoney);
+        Assert.True(Shop.guns[1].bought && Shop.Dealers[0].bought);
+        Assert.Equal(7, Shop.RealGuns[1].ammo);
+        Account.MyMoney = 9;
+        Shop.guns[1].bought = Shop.Dealers[0].bought = false;
+        Shop.guns[0].bought = true;
+        Shop.SaveDataOld(); Shop.SaveMoneyOld(); Shop.SavePropertyOld();
         Reload();
-        Assert.Equal(9, B.MyMoney);
-        Assert.True(I.guns[0].bought);
-        Assert.False(I.guns[1].bought || I.Dealers[0].bought);
-        Assert.Equal(48 + 12, I.RealGuns[0].ammo);
+        Assert.Equal(9, Account.MyMoney);
+        Assert.True(Shop.guns[0].bought);
+        Assert.False(Shop.guns[1].bought || Shop.Dealers[0].bought);
+        Assert.Equal(48 + 12, Shop.RealGuns[0].ammo);
     }
 
     [Fact]
     public void SavedArrayLengths()
     {
         Program.EnterGame();
-        PropertyDealer d = I.Dealers[0], e = UnityEngine.Object.Instantiate(d.gameObject, Vector3.zero, Quaternion.identity).GetComponent<PropertyDealer>();
+        PropertyDealer d = Shop.Dealers[0], e = UnityEngine.Object.Instantiate(d.gameObject, Vector3.zero, Quaternion.identity).GetComponent<PropertyDealer>();
         using (FileStream f = File.Create(Application.persistentDataPath + "/GunSave.poxel"))
             new BinaryFormatter().Serialize(f, new GunSave { boughtGuns = new[] { true }, ammo = new[] { 5 } });
         foreach (bool old in new[] { false, true })
         {
-            I.Dealers = new[] { d, e };
+            Shop.Dealers = new[] { d, e };
             e.bought = true;
             d.bought = false;
-            I.SaveProperty();
-            I.Dealers = new[] { d };
+            Shop.SaveProperty();
+            Shop.Dealers = new[] { d };
             d.bought = true;
-            if (old) I.LoadPropertyOld(); else I.LoadProperty();
+            if (old) Shop.LoadPropertyOld(); else Shop.LoadProperty();
             Assert.False(d.bought);
             d.bought = true;
-            I.SaveProperty();
-            I.Dealers = new[] { e, d };
+            Shop.SaveProperty();
+            Shop.Dealers = new[] { e, d };
             e.bought = false;
-            if (old) I.LoadPropertyOld(); else I.LoadProperty();
+            if (old) Shop.LoadPropertyOld(); else Shop.LoadProperty();
             Assert.True(e.bought && d.bought);
-            I.guns[0].bought = false;
-            I.guns[1].bought = true;
-            if (old) I.LoadDataOld(); else I.LoadData();
-            Assert.True(I.guns[0].bought && I.guns[1].bought);
-            Assert.Equal(17, I.RealGuns[0].ammo);
+            Shop.guns[0].bought = false;
+            Shop.guns[1].bought = true;
+            if (old) Shop.LoadDataOld(); else Shop.LoadData();
+            Assert.True(Shop.guns[0].bought && Shop.guns[1].bought);
+            Assert.Equal(17, Shop.RealGuns[0].ammo);
         }
     }
 }
