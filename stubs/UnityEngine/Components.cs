@@ -6,20 +6,16 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Impulse }
 
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1f;
         public bool isKinematic;
         public bool detectCollisions = true;
 
-        public void AddForce(Vector3 force, ForceMode mode)
-        {
-            float per = mode == ForceMode.Impulse || mode == ForceMode.Force ? 1f / mass : 1f;
-            velocity += force * per * (mode == ForceMode.Force || mode == ForceMode.Acceleration ? Time.deltaTime : 1f);
-        }
+        /// <summary>The impulse ManAI gives a ragdoll, on a body of unit mass.</summary>
+        public void AddForce(Vector3 force, ForceMode mode) => velocity += force;
     }
 
     public class Collider : Component
