@@ -57,6 +57,7 @@ public static class Program
         };
         var boot = new GameObject("Boot", typeof(AudioSource));
         boot.SetActive(false);
+        boot.GetComponent<AudioSource>().loop = true;
         Loader loader = boot.AddComponent<Loader>();
         boot.AddComponent<ProgressManager>();
         boot.AddComponent<DDOL>();
@@ -105,8 +106,8 @@ public static class Program
         AudioManager audio = Add<AudioManager>("Audio", r);
         foreach (FieldInfo f in typeof(AudioManager).GetFields())
         {
-            if (f.FieldType == typeof(AudioClip)) f.SetValue(audio, new AudioClip { name = f.Name });
-            if (f.FieldType == typeof(AudioClip[])) f.SetValue(audio, new[] { new AudioClip { name = f.Name + "1" }, new AudioClip { name = f.Name + "2" } });
+            if (f.FieldType == typeof(AudioClip)) f.SetValue(audio, new AudioClip { name = f.Name, length = 2f });
+            if (f.FieldType == typeof(AudioClip[])) f.SetValue(audio, new[] { new AudioClip { name = f.Name + "1", length = 2f }, new AudioClip { name = f.Name + "2", length = 2f } });
         }
         FxManager fx = Add<FxManager>("Fx", r);
         fx.suits = new[] { new Texture { name = "Suit1" }, new Texture { name = "Suit2" } };
@@ -198,7 +199,7 @@ public static class Program
         ai.bat = Make("Bat", man.transform);
         ai.pistol = Off("Pistol", man.transform);
         ai.muzzle = Off("Muzzle", ai.pistol.transform);
-        if (police) Make("PoliceTrigger", man.transform, typeof(BoxCollider), typeof(PoliceTrigger)).GetComponent<BoxCollider>().isTrigger = true;
+        Make("PoliceTrigger", man.transform, typeof(BoxCollider), typeof(PoliceTrigger)).GetComponent<BoxCollider>().isTrigger = true;
         return man;
     }
 

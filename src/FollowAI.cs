@@ -13,6 +13,7 @@ public class FollowAI : MonoBehaviour
 	{
 		Transform target = AIManager.Instance.GetNextCarTarget(index);
 		transform.LookAt(target);
+		GetComponent<Rigidbody>().velocity = transform.forward * speed;
 		transform.position = Vector3.MoveTowards(transform.position, target.position, speed * Time.deltaTime);
 		if (Vector3.Distance(transform.position, target.position) < 1f)
 		{

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A trigger under a police officer: the officer punches while the player is inside it.
+/// A trigger under each person: police and fighters punch while the player is inside it; a walker
+/// the player enters tumbles.
 /// </summary>
 public class PoliceTrigger : MonoBehaviour
 {

@@ -34,6 +34,9 @@ public class CityTests
         }
         True(seen.Distinct().Count() > 1);
         All(Ai.alivePeople, p => { True(Agent(p).enabled); InRange(Anim(p).GetInteger("Walk"), 1, 3); });
+        m.GetComponent<ManAI>().SetTarget(m.position + At(0, -10));
+        Host.RunFrame(0.1f);
+        True(m.forward.z < -0.99f);
         Ai.man.GetComponent<ManAI>().danceId = 5;
         Ai.SpawnAIManRandomPos();
         Transform d = Ai.alivePeople[15];
@@ -164,6 +167,7 @@ public class CityTests
         r.TakeDamage(1, default, false);
         foreach (var m in new[] { p, q, r }) Agent(m).speed = 0;
         p.transform.position = At(0, -10);
+        p.transform.eulerAngles = Vector3.zero;
         q.transform.position = At(0, 16);
         q.transform.eulerAngles = Vector3.up * 180;
         r.transform.position = At(10, 0);
@@ -172,10 +176,16 @@ public class CityTests
         True(Anim(p).GetBool("Hi"));
         Contains(AudioManager.Instance.hiThere, p.GetComponent<AudioSource>().oneShots);
         False(Anim(q).GetBool("Hi") || Anim(r).GetBool("Hi"));
+        AudioSource s = p.GetComponent<AudioSource>();
         False(p.GetScared());
         Equal(7, Agent(p).speed);
         True(Anim(p).GetBool("Run1") || Anim(p).GetBool("Run2"));
+        True(s.isPlaying);
+        Contains(s.clip, AudioManager.Instance.manScream);
+        Host.Run(2f);
+        False(s.isPlaying);
         True(p.GetScared());
+        True(s.isPlaying);
         False(r.GetScared());
         Equal(0, Agent(r).speed);
     }
@@ -206,6 +216,17 @@ public class CityTests
         lambo.GetComponent<Rigidbody>().velocity = At(0, 3);
         Hit(p, lambo);
         Equal(3, Ai.AlivePolice);
+        ManAI q = Cop();
+        FollowAI f = taxi.GetComponent<FollowAI>();
+        f.enabled = true;
+        f.speed = 0;
+        Host.RunFrame(0.02f);
+        Hit(q, taxi);
+        Equal(3, Ai.AlivePolice);
+        f.speed = 10;
+        Host.RunFrame(0.02f);
+        Hit(q, taxi);
+        Equal(2, Ai.AlivePolice);
     }
 
     [Fact]
@@ -232,6 +253,16 @@ public class CityTests
         D();
         Equal(90, Game.player.health);
         False(Agent(p).isStopped || Anim(p).GetBool("HitPlayer"));
+        ManAI f = Person(0), w = Person(1);
+        f.gameObject.SendMessage("Chase");
+        f.transform.position = At(0, -5);
+        Host.Run(1f);
+        True(Vector3.Distance(f.transform.position, pl.position) < 1f);
+        f.GetComponentInChildren<PoliceTrigger>().gameObject.SendMessage("OnTriggerEnter", me);
+        f.gameObject.SendMessage("ApplyDamage");
+        Equal(80, Game.player.health);
+        w.GetComponentInChildren<PoliceTrigger>().gameObject.SendMessage("OnTriggerEnter", me);
+        True(Anim(w).GetBool("Tumble"));
     }
 
     [Fact]

@@ -101,7 +101,11 @@ namespace UnityEngine
         public int GetInteger(string name) => parameters.TryGetValue(name, out object v) ? (int)v : 0;
     }
 
-    public class AudioClip : Object { }
+    public class AudioClip : Object
+    {
+        /// <summary>Seconds the clip plays for; set by whoever lays the clip out.</summary>
+        public float length;
+    }
 
     public class AudioSource : Behaviour
     {
@@ -110,10 +114,13 @@ namespace UnityEngine
         public float pitch = 1f;
         /// <summary>Stand-in only: the clips PlayOneShot played, in order (a one-shot ends at once).</summary>
         public List<AudioClip> oneShots = new List<AudioClip>();
-        /// <summary>A sound plays until stopped.</summary>
-        public bool isPlaying { get; private set; }
-        public void Play() => isPlaying = true;
-        public void Stop() => isPlaying = false;
+        public bool loop;
+        bool playing;
+        float playedAt;
+        /// <summary>A sound plays until stopped; one that doesn't loop also ends when its clip's length has passed in game time.</summary>
+        public bool isPlaying => playing && (loop || Time.time - playedAt < (clip == null ? 0f : clip.length));
+        public void Play() { playing = true; playedAt = Time.time; }
+        public void Stop() => playing = false;
         public void PlayOneShot(AudioClip clip) => oneShots.Add(clip);
     }
 
@@ -196,7 +203,14 @@ namespace UnityEngine.AI
         void Update()
         {
             if (destination.HasValue && !isStopped)
-                transform.position = Vector3.MoveTowards(transform.position, destination.Value, speed * Time.deltaTime);
+            {
+                Vector3 from = transform.position;
+                transform.position = Vector3.MoveTowards(from, destination.Value, speed * Time.deltaTime);
+                // Like Unity's agent, it turns its transform toward its way, about the vertical axis.
+                Vector3 way = transform.position - from;
+                way.y = 0f;
+                if (way != Vector3.zero) transform.rotation = Quaternion.LookRotation(way);
+            }
         }
     }
 }
