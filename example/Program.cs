@@ -78,6 +78,9 @@ public static class Program
         menu.shadowTGL = Add<Toggle>("Shadows", m);
         menu.fpsToggle = Add<Toggle>("FPS", m);
         menu.SMKToggle = Add<Toggle>("SlowMoKills", m);
+        menu.shadowTGL.onValueChanged.AddListener(on => menu.SetShadows());
+        menu.fpsToggle.onValueChanged.AddListener(on => menu.SetFPS());
+        menu.SMKToggle.onValueChanged.AddListener(on => menu.SetSlowMoKills());
         menu.ResSlider = Add<Slider>("Resolution", m);
         menu.senSlider = Add<Slider>("Sensitivity", m);
         menu.qualitySelecter = Add<RectTransform>("QualitySelector", m);
@@ -142,8 +145,13 @@ public static class Program
         dealer.price = 500;
         inventory.Dealers = new[] { dealer };
         inventory.garages = new[] { Off("Garage1", dealer.transform).AddComponent<Garage>(), Off("Garage2", dealer.transform).AddComponent<Garage>() };
-        foreach (string field in new[] { "unLockedProperty", "lockedProperty", "garage1Text", "garage2Text", "parkingText", "priceText", "BuygTower", "prop", "sold" })
+        foreach (string field in new[] { "unLockedProperty", "lockedProperty", "garage1Text", "garage2Text", "parkingText", "priceText" })
             Set(dealer, field, Off(field, dealer.transform));
+        Set(dealer, "BuygTower", Make("BuygTower", dealer.transform));
+        Set(dealer, "prop", Make("prop", dealer.transform));
+        GameObject sold = Make("sold", dealer.transform);
+        sold.transform.localScale = Vector3.zero;
+        Set(dealer, "sold", sold);
         Set(dealer, "garage1", inventory.garages[0]);
         Set(dealer, "garage2", inventory.garages[1]);
         Set(dealer, "priceUI", Add<Text>("Price", dealer.transform));

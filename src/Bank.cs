@@ -27,7 +27,7 @@ public class Bank : MonoBehaviour
 	public string GetTime()
 	{
 		// Gives for example "Mon     14:30": a three-letter day, five spaces, then hour and
-		// minute.
-		return DateTime.Today.DayOfWeek.ToString().Substring(0, 3) + "     " + DateTime.Now.Hour + ":" + DateTime.Now.Minute;
+		// two-digit minute.
+		return DateTime.Today.DayOfWeek.ToString().Substring(0, 3) + "     " + DateTime.Now.Hour + ":" + DateTime.Now.Minute.ToString("00");
 	}
 }

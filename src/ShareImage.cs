@@ -9,7 +9,8 @@ public class ShareImage : MonoBehaviour
 
 	public void CaptureScreenShot()
 	{
-		ScreenCapture.CaptureScreenshot(ScreenShotPath);
+		// On a phone the file name is taken under persistentDataPath, which is ScreenShotPath.
+		ScreenCapture.CaptureScreenshot("Selfie.png");
 	}
 
 	/// <summary>

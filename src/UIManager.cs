@@ -29,6 +29,14 @@ public class UIManager : MonoBehaviour
 		Instance = this;
 	}
 
+	/// <summary>
+	/// Shows the balance from the start; it runs after Inventory.Awake has loaded the saved money.
+	/// </summary>
+	private void Start()
+	{
+		UpdateMoneyText();
+	}
+
 	public void UpdateMoneyText()
 	{
 		moneyText.text = "$" + Bank.Instance.MyMoney;

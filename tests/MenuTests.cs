@@ -74,7 +74,7 @@ public class MenuTests
         Assert.Single(m.backs, g => g.activeSelf);
         Assert.Single(m.peeps, g => g.activeSelf);
         Assert.Equal((6, 0.5f, ShadowQuality.HardOnly), (QualitySettings.GetQualityLevel(), Progress.drawDistanceMultiplyer, QualitySettings.shadows));
-        Assert.True(Progress.shadowStatus && m.shadowTGL.isOn && m.fpsToggle.isOn && !m.SMKToggle.isOn);
+        Assert.True(Progress.shadowStatus && m.shadowTGL.isOn && m.fpsToggle.isOn && !m.SMKToggle.isOn && Progress.ShowFps && !Progress.SMKs);
         Assert.Equal((1170, 540), Res);
         Assert.Equal((20f, 20f, 1f, 1f), (Progress.sensitivity, m.senSlider.value, m.ResSlider.value, Time.timeScale));
         Assert.Equal(new[] { "ShowBanner" }, AndroidJavaObject.calls.Select(c => c.method));
@@ -92,7 +92,7 @@ public class MenuTests
                 var m = Menu();
                 Assert.Equal((q, sh, sh), (Progress.qualityLevel, m.shadowTGL.isOn, QualitySettings.shadows == ShadowQuality.HardOnly));
                 Assert.Equal((1755, 810, 12.5f), (Screen.width, Screen.height, Progress.sensitivity));
-                Assert.True(m.SMKToggle.isOn && !m.fpsToggle.isOn);
+                Assert.True(m.SMKToggle.isOn && !m.fpsToggle.isOn && Progress.SMKs && !Progress.ShowFps);
             }
         }
         finally { SystemInfo.systemMemorySize = mem; }

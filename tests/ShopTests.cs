@@ -20,13 +20,14 @@ public class ShopTests
     public void BankMoneyAndTime()
     {
         Program.EnterGame();
+        Assert.Equal("$100", UIManager.Instance.moneyText.text);
         Account.CollectMoney(50);
         Assert.Equal("$150", UIManager.Instance.moneyText.text);
         Account.DeductMoney(120);
         Assert.Equal(30, Account.MyMoney);
         Assert.Equal("$30", UIManager.Instance.moneyText.text);
         string t = Account.GetTime();
-        Assert.Matches(@"^[A-Z][a-z]{2} {5}\d{1,2}:\d{1,2}$", t);
+        Assert.Matches(@"^[A-Z][a-z]{2} {5}\d{1,2}:\d{2}$", t);
         Assert.StartsWith(DateTime.Today.DayOfWeek.ToString()[..3], t);
     }
 
@@ -133,6 +134,7 @@ public class ShopTests
             Host.Run(3.1f);
             Assert.Equal(.025f, DealerPart("prop").transform.localScale.x);
             Assert.Equal(.05f, DealerPart("sold").transform.localScale.x);
+            Assert.True(DealerPart("sold").activeInHierarchy);
         }
     }
 
@@ -170,7 +172,7 @@ public class ShopTests
             Shop.garages[0].parkedCar = GameManager.Instance.lambo;
             save();
             Reload();
-            Assert.Equal(42, Account.MyMoney);
+            Assert.Equal("$42", UIManager.Instance.moneyText.text);
             Assert.True(Shop.guns[0].bought);
             Assert.False(Shop.guns[1].bought || Shop.RealGuns[0].IsLocked);
             Assert.True(Shop.RealGuns[1].IsLocked);

@@ -3,6 +3,7 @@
 // Written for this project from its callers; not Unity's code.
 using System.Collections.Generic;
 using System.Linq;
+using UnityEngine.Events;
 
 namespace UnityEngine
 {
@@ -215,6 +216,18 @@ namespace UnityEngine.AI
     }
 }
 
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public class UnityEvent<T0>
+    {
+        readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) => listeners.Add(call);
+        public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in listeners) call(arg0); }
+    }
+}
+
 namespace UnityEngine.UI
 {
     public class Text : Component
@@ -230,7 +243,10 @@ namespace UnityEngine.UI
 
     public class Toggle : Component
     {
-        public bool isOn;
+        public UnityEvent<bool> onValueChanged = new UnityEvent<bool>();
+        bool on;
+        /// <summary>Raises onValueChanged only when the value changes.</summary>
+        public bool isOn { get => on; set { if (on == value) return; on = value; onValueChanged.Invoke(value); } }
     }
 
     public class InputField : Component

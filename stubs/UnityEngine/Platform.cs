@@ -116,7 +116,8 @@ namespace UnityEngine
     {
         const string BlankPng = "iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAAAAAA6fptVAAAACklEQVR4nGP4DwABAQEAsTj2FAAAAABJRU5ErkJggg==";
 
-        public static void CaptureScreenshot(string filename) => File.WriteAllBytes(filename, Convert.FromBase64String(BlankPng));
+        /// <summary>As on a phone, the file name is taken under persistentDataPath.</summary>
+        public static void CaptureScreenshot(string filename) => File.WriteAllBytes(Application.persistentDataPath + "/" + filename, Convert.FromBase64String(BlankPng));
     }
 
     /// <summary>The phone's activity (UnityPlayer.currentActivity): it records each Call and never
