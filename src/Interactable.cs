@@ -14,9 +14,12 @@ public class Interactable : MonoBehaviour
     {
         if (Music == true)
         {
-            // voices must not be empty here. The int Random.Range excludes its upper bound, so an
-            // empty array still yields index 0.
-            AudioManager.Instance.PlayGlobalAudio(voices[Random.Range(0, voices.Length)]);
+            // The int Random.Range excludes its upper bound, so any voice may play; with no voices
+            // only the music effect plays.
+            if (voices.Length > 0)
+            {
+                AudioManager.Instance.PlayGlobalAudio(voices[Random.Range(0, voices.Length)]);
+            }
             FxManager.Instance.PlayGloabalPs(FxManager.Instance.musicPs, position);
         }
         else

@@ -127,7 +127,7 @@ public class Inventory : MonoBehaviour {
 
 	public void BuyProperty () {
 		PropertyDealer pd = GameManager.Instance.player.gb.GetObjectInView().GetComponent<PropertyDealer>();
-		if (pd!=null && Bank.Instance.MyMoney >= pd.price) {
+		if (pd!=null && !pd.bought && Bank.Instance.MyMoney >= pd.price) {
 			Bank.Instance.DeductMoney (pd.price);
 			pd.UnlockProperty ();
 			UIManager.Instance.UpdateMoneyText ();
@@ -145,6 +145,7 @@ public class Inventory : MonoBehaviour {
 			gunText [k].color = soldColor;
 			Bank.Instance.DeductMoney (g.price);
 			ProgressManager.Instance.ReportGunPurchase (g.name);
+			Destroy (guns [k].GetComponent <BoxCollider> ());
 		}
 		else
 		{
@@ -182,22 +183,24 @@ public class Inventory : MonoBehaviour {
 	public void LoadPropertyOld () {
 		if (File.Exists (Application.persistentDataPath + "/PDealer.poxel")) {
 			BinaryFormatter bf = new BinaryFormatter ();
-			FileStream file = File.Open (Application.persistentDataPath + "/PDealer.poxel", FileMode.Open);
-			Property ps = (Property)bf.Deserialize (file);
-			int k;
-			if (ps.RealEstate.Length < Dealers.Length) {
-				k = ps.RealEstate.Length;
-			} else {
-				k = Dealers.Length;
-			}
-			for (int i = 0; i < k; i++) {
-				
-				if (ps.RealEstate != null) {
-					Dealers [i].bought = ps.RealEstate [i];
-					Debug.Log ("loading: " + i + " " + Dealers [i].bought);
+			bf.Binder = new SaveBinder ();
+			using (FileStream file = File.Open (Application.persistentDataPath + "/PDealer.poxel", FileMode.Open)) {
+				Property ps = (Property)bf.Deserialize (file);
+				int k;
+				if (ps.RealEstate.Length < Dealers.Length) {
+					k = ps.RealEstate.Length;
+				} else {
+					k = Dealers.Length;
 				}
+				for (int i = 0; i < k; i++) {
+				
+					if (ps.RealEstate != null) {
+						Dealers [i].bought = ps.RealEstate [i];
+						Debug.Log ("loading: " + i + " " + Dealers [i].bought);
+					}
+				}
+				file.Close ();
 			}
-			file.Close ();
 		}
 		else{
 			Debug.Log ("No save game for Property found");
@@ -281,7 +284,7 @@ public class Inventory : MonoBehaviour {
 	}
 	public void BuyPropertyOLD () {
 		PropertyDealer pd = GameManager.Instance.player.gb.GetObjectInView().GetComponent<PropertyDealer>();
-		if (pd!=null && Bank.Instance.MyMoney >= pd.price) {
+		if (pd!=null && !pd.bought && Bank.Instance.MyMoney >= pd.price) {
 			Bank.Instance.DeductMoney (pd.price);
 			pd.UnlockProperty ();
 			UIManager.Instance.UpdateMoneyText ();
@@ -293,22 +296,24 @@ public class Inventory : MonoBehaviour {
 	public void LoadProperty () {
 		if (File.Exists (Application.persistentDataPath + "/PDealer.poxel")) {
 			BinaryFormatter bf = new BinaryFormatter ();
-			FileStream file = File.Open (Application.persistentDataPath + "/PDealer.poxel", FileMode.Open);
-			Property ps = (Property)bf.Deserialize (file);
-			int k;
-			if (ps.RealEstate.Length < Dealers.Length) {
-				k = ps.RealEstate.Length;
-			} else {
-				k = Dealers.Length;
-			}
-			for (int i = 0; i < k; i++) {
-				
-				if (ps.RealEstate != null) {
-					Dealers [i].bought = ps.RealEstate [i];
-					Debug.Log ("loading: " + i + " " + Dealers [i].bought);
+			bf.Binder = new SaveBinder ();
+			using (FileStream file = File.Open (Application.persistentDataPath + "/PDealer.poxel", FileMode.Open)) {
+				Property ps = (Property)bf.Deserialize (file);
+				int k;
+				if (ps.RealEstate.Length < Dealers.Length) {
+					k = ps.RealEstate.Length;
+				} else {
+					k = Dealers.Length;
 				}
+				for (int i = 0; i < k; i++) {
+				
+					if (ps.RealEstate != null) {
+						Dealers [i].bought = ps.RealEstate [i];
+						Debug.Log ("loading: " + i + " " + Dealers [i].bought);
+					}
+				}
+				file.Close ();
 			}
-			file.Close ();
 		}
 		else{
 			Debug.Log ("No save game for Property found");
@@ -318,10 +323,12 @@ public class Inventory : MonoBehaviour {
 	public void LoadMoney () {
 		if (File.Exists (Application.persistentDataPath + "/BankSave.poxel")) {
 			BinaryFormatter bf = new BinaryFormatter ();
-			FileStream file = File.Open (Application.persistentDataPath + "/BankSave.poxel", FileMode.Open);
-			Money m = (Money)bf.Deserialize (file);
-			Bank.Instance.MyMoney = m.TotalMoney;
-			file.Close ();
+			bf.Binder = new SaveBinder ();
+			using (FileStream file = File.Open (Application.persistentDataPath + "/BankSave.poxel", FileMode.Open)) {
+				Money m = (Money)bf.Deserialize (file);
+				Bank.Instance.MyMoney = m.TotalMoney;
+				file.Close ();
+			}
 		}
 	}
 
@@ -329,35 +336,38 @@ public class Inventory : MonoBehaviour {
 		string path = Application.persistentDataPath + "/BankSave.poxel";
 		if (!File.Exists (path))
 			return;
-		FileStream stream = File.Open (path, FileMode.Open);
-		Money saved = (Money)new BinaryFormatter ().Deserialize (stream);
-		Bank.Instance.MyMoney = saved.TotalMoney;
-		stream.Close ();
+		using (FileStream stream = File.Open (path, FileMode.Open)) {
+			Money saved = (Money)new BinaryFormatter { Binder = new SaveBinder () }.Deserialize (stream);
+			Bank.Instance.MyMoney = saved.TotalMoney;
+			stream.Close ();
+		}
 	}
 
 	public void LoadData () {
 		if (File.Exists (Application.persistentDataPath + "/GunSave.poxel")) {
 			BinaryFormatter bf = new BinaryFormatter ();
-			FileStream file = File.Open (Application.persistentDataPath + "/GunSave.poxel", FileMode.Open);
-			GunSave gs = (GunSave)bf.Deserialize (file);
-			int l;
-			if (gs.boughtGuns.Length < guns.Length) {
-				l = gs.boughtGuns.Length;
-			} else {
-				l = guns.Length;
-			}
-			for (int i = 0; i < l; i++) {
-
-				if (gs.boughtGuns != null) {
-					guns [i].bought = gs.boughtGuns [i];
-					if (gs.boughtGuns [i] == true) {
-						RealGuns [i].ammo = gs.ammo [i] + RealGuns [i].magSize;
-					}
+			bf.Binder = new SaveBinder ();
+			using (FileStream file = File.Open (Application.persistentDataPath + "/GunSave.poxel", FileMode.Open)) {
+				GunSave gs = (GunSave)bf.Deserialize (file);
+				int l;
+				if (gs.boughtGuns.Length < guns.Length) {
+					l = gs.boughtGuns.Length;
 				} else {
-					guns [i].bought = false;
+					l = guns.Length;
 				}
+				for (int i = 0; i < l; i++) {
+
+					if (gs.boughtGuns != null) {
+						guns [i].bought = gs.boughtGuns [i];
+						if (gs.boughtGuns [i] == true) {
+							RealGuns [i].ammo = gs.ammo [i] + RealGuns [i].magSize;
+						}
+					} else {
+						guns [i].bought = false;
+					}
+				}
+				file.Close ();
 			}
-			file.Close ();
 		}
 	}
 
@@ -365,19 +375,20 @@ public class Inventory : MonoBehaviour {
 		string path = Application.persistentDataPath + "/GunSave.poxel";
 		if (!File.Exists (path))
 			return;
-		FileStream stream = File.Open (path, FileMode.Open);
-		GunSave saved = (GunSave)new BinaryFormatter ().Deserialize (stream);
-		int count = Mathf.Min (saved.boughtGuns.Length, guns.Length);
-		for (int n = 0; n < count; n++) {
-			if (saved.boughtGuns == null) {
-				guns [n].bought = false;
-				continue;
+		using (FileStream stream = File.Open (path, FileMode.Open)) {
+			GunSave saved = (GunSave)new BinaryFormatter { Binder = new SaveBinder () }.Deserialize (stream);
+			int count = Mathf.Min (saved.boughtGuns.Length, guns.Length);
+			for (int n = 0; n < count; n++) {
+				if (saved.boughtGuns == null) {
+					guns [n].bought = false;
+					continue;
+				}
+				guns [n].bought = saved.boughtGuns [n];
+				if (saved.boughtGuns [n])
+					RealGuns [n].ammo = saved.ammo [n] + RealGuns [n].magSize;
 			}
-			guns [n].bought = saved.boughtGuns [n];
-			if (saved.boughtGuns [n])
-				RealGuns [n].ammo = saved.ammo [n] + RealGuns [n].magSize;
+			stream.Close ();
 		}
-		stream.Close ();
 	}
 
 	public void BuyGunOld (GunId gg) {
@@ -391,6 +402,7 @@ public class Inventory : MonoBehaviour {
 			gunText [j].color = soldColor;
 			Bank.Instance.DeductMoney (gg.price);
 			ProgressManager.Instance.ReportGunPurchase (gg.name);
+			Destroy (guns [j].GetComponent <BoxCollider> ());
 		}
 		else
 		{

@@ -242,7 +242,7 @@ public class ManAI : MonoBehaviour
     {
         if (IsPolice || chase)
         {
-            agent.SetDestination(GameManager.Instance.player.transform.position);
+            SetTarget(GameManager.Instance.player.transform.position);
             if (IsShooter)
             {
                 // Punching is cancelled first, so the punch animation and the punching flag do not
@@ -943,7 +943,7 @@ public class ManAI : MonoBehaviour
     {
         if (IsPolice || chase)
         {
-            agent.SetDestination(GameManager.Instance.player.transform.position);
+            SetTarget(GameManager.Instance.player.transform.position);
             if (IsShooter)
             {
                 if (punching)

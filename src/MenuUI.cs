@@ -242,7 +242,7 @@ public class MenuUI : MonoBehaviour
             def=2;
             shadDef=0;
         }
-        else if(mem<63000)
+        else if(mem<6300)
         {
             def=3;
             shadDef=0;

@@ -74,8 +74,10 @@ public class ShopTests
         Account.MyMoney = 500;
         Shop.BuyGun(Shop.guns[0]);
         Shop.BuyGunOld(Shop.guns[1]);
+        Host.RunFrame(.02f);
         for (int k = 0; k < 2; k++)
         {
+            Assert.Null(Shop.guns[k].GetComponent<BoxCollider>());
             Assert.False(Shop.RealGuns[k].IsLocked);
             Assert.True(Shop.guns[k].bought);
             Assert.Equal("SOLD", Shop.gunText[k].text);
@@ -135,6 +137,9 @@ public class ShopTests
             Assert.Equal(.025f, DealerPart("prop").transform.localScale.x);
             Assert.Equal(.05f, DealerPart("sold").transform.localScale.x);
             Assert.True(DealerPart("sold").activeInHierarchy);
+            Account.MyMoney = 600;
+            buy();
+            Assert.Equal(600, Account.MyMoney);
         }
     }
 
@@ -211,6 +216,11 @@ public class ShopTests
         Assert.True(Shop.guns[0].bought);
         Assert.False(Shop.guns[1].bought || Shop.Dealers[0].bought);
         Assert.Equal(48 + 12, Shop.RealGuns[0].ammo);
+        foreach (string f in new[] { "GunSave", "BankSave", "PDealer" })
+            using (FileStream s = File.Create(Application.persistentDataPath + "/" + f + ".poxel"))
+                new BinaryFormatter().Serialize(s, new System.Collections.Generic.List<int> { 1 });
+        foreach (Action load in new Action[] { Shop.LoadData, Shop.LoadDataOld, Shop.LoadMoney, Shop.LoadMoneyOld, Shop.LoadProperty, Shop.LoadPropertyOld })
+            Assert.Throws<System.Runtime.Serialization.SerializationException>(load);
     }
 
     [Fact]
