@@ -46,7 +46,7 @@ public class AIManager : MonoBehaviour
 
 	public List<Transform> aiCars;
 
-	private int drivebackUp;
+	private int drivablesBackup;
 
 	private int carBackup;
 
@@ -58,7 +58,7 @@ public class AIManager : MonoBehaviour
 		// values, not 120 and 50.
 		carBackup = aiCarDist;
 		peopleBackup = aiPeopleDist;
-		drivebackUp = drivablesDist;
+		drivablesBackup = drivablesDist;
 		SpawnPeople();
 		// Distances are checked every 0.1 s for people, every 0.25 s for cars, and a near spawn is
 		// tried every 2 s.
@@ -96,7 +96,7 @@ public class AIManager : MonoBehaviour
 	{
 		aiCarDist = carBackup;
 		aiPeopleDist = peopleBackup;
-		drivablesDist = drivebackUp;
+		drivablesDist = drivablesBackup;
 	}
 
 	private void OptimizePeople()
@@ -105,35 +105,35 @@ public class AIManager : MonoBehaviour
 		{
 			// People beyond the range are deactivated, not destroyed, and come back when the
 			// player is in range again.
-			if (Vector3.Distance(person.position, GameManager.Instance.player.transform.position) > (float)aiPeopleDist)
+			if (Vector3.Distance(person.position, GameManager.Instance.player.transform.position) > aiPeopleDist)
 			{
-				person.gameObject.SetActive(value: false);
+				person.gameObject.SetActive(false);
 			}
 			else if (!person.gameObject.activeInHierarchy)
 			{
-				person.gameObject.SetActive(value: true);
+				person.gameObject.SetActive(true);
 			}
 		}
 		foreach (Transform idlePerson in idlePeople)
 		{
-			if (Vector3.Distance(idlePerson.position, GameManager.Instance.player.transform.position) > (float)idleDist)
+			if (Vector3.Distance(idlePerson.position, GameManager.Instance.player.transform.position) > idleDist)
 			{
-				idlePerson.gameObject.SetActive(value: false);
+				idlePerson.gameObject.SetActive(false);
 			}
 			else if (!idlePerson.gameObject.activeInHierarchy)
 			{
-				idlePerson.gameObject.SetActive(value: true);
+				idlePerson.gameObject.SetActive(true);
 			}
 		}
 		foreach (Transform shopPerson in shopPeople)
 		{
-			if (Vector3.Distance(shopPerson.position, GameManager.Instance.player.transform.position) > (float)shopDist)
+			if (Vector3.Distance(shopPerson.position, GameManager.Instance.player.transform.position) > shopDist)
 			{
-				shopPerson.gameObject.SetActive(value: false);
+				shopPerson.gameObject.SetActive(false);
 			}
 			else if (!shopPerson.gameObject.activeInHierarchy)
 			{
-				shopPerson.gameObject.SetActive(value: true);
+				shopPerson.gameObject.SetActive(true);
 			}
 		}
 	}
@@ -142,13 +142,13 @@ public class AIManager : MonoBehaviour
 	{
 		foreach (Transform aiCar in aiCars)
 		{
-			if (Vector3.Distance(aiCar.position, GameManager.Instance.player.transform.position) > (float)aiCarDist)
+			if (Vector3.Distance(aiCar.position, GameManager.Instance.player.transform.position) > aiCarDist)
 			{
-				aiCar.gameObject.SetActive(value: false);
+				aiCar.gameObject.SetActive(false);
 			}
 			else if (!aiCar.gameObject.activeInHierarchy)
 			{
-				aiCar.gameObject.SetActive(value: true);
+				aiCar.gameObject.SetActive(true);
 			}
 		}
 	}
@@ -165,46 +165,43 @@ public class AIManager : MonoBehaviour
 
 	public void SpawnAIManRandomPos()
 	{
-		Vector3 position = GetRandomTarget().position;
-		Sapwn(position);
+		Spawn(GetRandomTarget().position);
 	}
 
 	public Transform GetRandomTarget()
 	{
-		int num = Random.Range(0, manTargets.Length);
-		return manTargets[num];
+		return manTargets[Random.Range(0, manTargets.Length)];
 	}
 
-	private void Sapwn(Vector3 target)
+	private void Spawn(Vector3 target)
 	{
-		GameObject gameObject = Object.Instantiate(man, target, Quaternion.identity);
+		GameObject person = Instantiate(man, target, Quaternion.identity);
 		if (alivePeople.Count > 0)
 		{
 			// New spawns copy the first person's scale so they match the current ScalePeople
 			// factor.
-			gameObject.transform.localScale = alivePeople[0].localScale;
+			person.transform.localScale = alivePeople[0].localScale;
 		}
-		alivePeople.Add(gameObject.transform);
+		alivePeople.Add(person.transform);
 	}
 
 	public void SpawnAIManClosestPos()
 	{
-		Transform clossestAiPointTarget = GetClosestAiPointTarget();
-		bool flag = false;
-		if (clossestAiPointTarget != null)
+		Transform closestAiPointTarget = GetClosestAiPointTarget();
+		bool found = false;
+		if (closestAiPointTarget != null)
 		{
 			// Only the last nearManCount + 1 people are checked, and the first inactive one is
 			// reused. For 15 people and nearManCount 5 that is indices 9 to 14.
-			int num = alivePeople.Count - nearManCount - 1;
-			for (int i = num; i < alivePeople.Count; i++)
+			for (int i = alivePeople.Count - nearManCount - 1; i < alivePeople.Count; i++)
 			{
 				if (!alivePeople[i].gameObject.activeInHierarchy)
 				{
-					alivePeople[i].position = clossestAiPointTarget.position;
-					alivePeople[i].gameObject.SetActive(value: true);
-					flag = true;
+					alivePeople[i].position = closestAiPointTarget.position;
+					alivePeople[i].gameObject.SetActive(true);
+					found = true;
 				}
-				if (flag)
+				if (found)
 				{
 					break;
 				}
@@ -214,15 +211,14 @@ public class AIManager : MonoBehaviour
 
 	public Transform GetClosestAiPointTarget()
 	{
-		Transform[] array = manTargets;
-		foreach (Transform transform in array)
+		foreach (Transform target in manTargets)
 		{
-			float num = Vector3.Distance(transform.position, GameManager.Instance.player.transform.position);
+			float distance = Vector3.Distance(target.position, GameManager.Instance.player.transform.position);
 			// This returns the first target in the ring from 75% to 100% of aiPeopleDist, for
 			// example 37.5 to 50 when it is 50. With null, nothing is spawned.
-			if (num < (float)aiPeopleDist && num > (float)aiPeopleDist * 0.75f)
+			if (distance < aiPeopleDist && distance > aiPeopleDist * 0.75f)
 			{
-				return transform;
+				return target;
 			}
 		}
 		return null;
@@ -233,20 +229,20 @@ public class AIManager : MonoBehaviour
 		return carTargets[index];
 	}
 
-	public void SpawnPoPos(int count)
+	public void SpawnPolice(int count)
 	{
 		for (int i = 0; i < count; i++)
 		{
-			GameObject gameObject = Object.Instantiate(popo, GetRandomTarget().position, Quaternion.identity);
+			GameObject officer = Instantiate(popo, GetRandomTarget().position, Quaternion.identity);
 			if (alivePeople.Count > 0)
 			{
-				gameObject.transform.localScale = alivePeople[0].localScale;
+				officer.transform.localScale = alivePeople[0].localScale;
 			}
 			AlivePolice++;
 			// Police spawned while the wanted level is above 2 are shooters.
 			if (GameManager.Instance.wantedLevel > 2)
 			{
-				gameObject.GetComponent<ManAI>().IsShooter = true;
+				officer.GetComponent<ManAI>().IsShooter = true;
 			}
 		}
 	}
@@ -267,30 +263,30 @@ public class AIManager : MonoBehaviour
 		}
 	}
 
-	public void ScalePeople(float hs)
+	public void ScalePeople(float scale)
 	{
 		// A scale above 1 sets pitch to 0.7, a scale below 1 sets 1.5, and exactly 1 keeps 1.
-		float num = ((!(hs <= 1f)) ? 0.7f : 1.5f);
-		if (hs == 1f)
+		float pitch = !(scale <= 1f) ? 0.7f : 1.5f;
+		if (scale == 1f)
 		{
-			num = 1f;
+			pitch = 1f;
 		}
 		foreach (Transform person in alivePeople)
 		{
-			person.localScale = Vector3.one * hs;
-			AudioSource component = person.GetComponent<AudioSource>();
-			if ((bool)component)
+			person.localScale = Vector3.one * scale;
+			AudioSource source = person.GetComponent<AudioSource>();
+			if (source)
 			{
-				component.pitch = num;
+				source.pitch = pitch;
 			}
 		}
 		foreach (Transform idlePerson in idlePeople)
 		{
-			idlePerson.localScale = Vector3.one * hs;
-			AudioSource component2 = idlePerson.GetComponent<AudioSource>();
-			if ((bool)component2)
+			idlePerson.localScale = Vector3.one * scale;
+			AudioSource source = idlePerson.GetComponent<AudioSource>();
+			if (source)
 			{
-				component2.pitch = num;
+				source.pitch = pitch;
 			}
 		}
 	}

@@ -13,15 +13,14 @@ public class BillboardManager : MonoBehaviour
 
 	private void FaceBillboards()
 	{
-		GameObject[] array = billboards;
-		foreach (GameObject gameObject in array)
+		foreach (GameObject billboard in billboards)
 		{
-			if (Vector3.Distance(GameManager.Instance.player.transform.position, gameObject.transform.position) < (float)billboardDistance)
+			if (Vector3.Distance(GameManager.Instance.player.transform.position, billboard.transform.position) < billboardDistance)
 			{
-				gameObject.transform.LookAt(GameManager.Instance.player.transform);
+				billboard.transform.LookAt(GameManager.Instance.player.transform);
 				// Only the yaw is kept, so boards within billboardDistance turn to face the player
 				// but stay upright.
-				gameObject.transform.eulerAngles = new Vector3(0f, gameObject.transform.eulerAngles.y, 0f);
+				billboard.transform.eulerAngles = new Vector3(0f, billboard.transform.eulerAngles.y, 0f);
 			}
 		}
 	}

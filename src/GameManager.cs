@@ -49,7 +49,7 @@ public class GameManager : MonoBehaviour
 	{
 		wantedLevel++;
 		// Two police a level, as SubtractPolice drops a level for every two killed.
-		AIManager.Instance.SpawnPoPos(2);
+		AIManager.Instance.SpawnPolice(2);
 	}
 
 	public void WantedLevelDown()

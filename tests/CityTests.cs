@@ -89,7 +89,7 @@ public class CityTests
             All(Ai.alivePeople, x => { Equal(Vector3.one * s, x.localScale); Equal(p, x.GetComponent<AudioSource>().pitch); });
             if (id == 1)
             {
-                Ai.SpawnPoPos(1);
+                Ai.SpawnPolice(1);
                 Ai.SpawnAIManRandomPos();
                 Equal(Vector3.one * s, Cop().transform.localScale);
                 Equal(Vector3.one * s, Ai.alivePeople.Last().localScale);
@@ -289,7 +289,7 @@ public class CityTests
         False(Agent(s).isStopped || Anim(s).GetBool("Stand") || s.pistol.activeSelf);
         True(s.bat.activeSelf);
         Game.wantedLevel = 0;
-        Ai.SpawnPoPos(1);
+        Ai.SpawnPolice(1);
         ManAI n = Cop();
         n.transform.position = At(0, -25);
         Host.Run(1.1f);
