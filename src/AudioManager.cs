@@ -66,16 +66,16 @@ public class AudioManager : MonoBehaviour
 		audioSource = GetComponent<AudioSource>();
 	}
 
-	public void PlayGlobalAudio(AudioClip pass)
+	public void PlayGlobalAudio(AudioClip clip)
 	{
 		// PlayOneShot layers clips on one source, so overlapping effects don't cut each other off.
-		audioSource.PlayOneShot(pass);
+		audioSource.PlayOneShot(clip);
 	}
 
-	public AudioClip GetRandomFromArray(AudioClip[] pass)
+	public AudioClip GetRandomFromArray(AudioClip[] clips)
 	{
 		// An empty array throws, because index 0 is still read.
-		return pass[Random.Range(0, pass.Length)];
+		return clips[Random.Range(0, clips.Length)];
 	}
 
 	public void PlayRandomCarAHit()

@@ -18,7 +18,7 @@ public class FxManager : MonoBehaviour
 		return suits[Random.Range(0, suits.Length)];
 	}
 
-	public void PlayGloabalPs(ParticleSystem ps, Vector3 position)
+	public void PlayGlobalPs(ParticleSystem ps, Vector3 position)
 	{
 		ps.transform.position = position;
 		ps.Play();

@@ -20,7 +20,7 @@ public class Interactable : MonoBehaviour
             {
                 AudioManager.Instance.PlayGlobalAudio(voices[Random.Range(0, voices.Length)]);
             }
-            FxManager.Instance.PlayGloabalPs(FxManager.Instance.musicPs, position);
+            FxManager.Instance.PlayGlobalPs(FxManager.Instance.musicPs, position);
         }
         else
         {

@@ -57,12 +57,12 @@ public class Loader : MonoBehaviour {
     }
 
 	/// <summary>
-	/// Waits wTime whole seconds, then polls once per frame until the scene load finishes.
+	/// Waits waitSeconds whole seconds, then polls once per frame until the scene load finishes.
 	/// </summary>
-	IEnumerator Load(int sceneint, int wTime)
+	IEnumerator Load(int sceneIndex, int waitSeconds)
 	{
-		yield return new WaitForSeconds(wTime);
-		AsyncOperation asyncLoad = SceneManager.LoadSceneAsync(sceneint);
+		yield return new WaitForSeconds(waitSeconds);
+		AsyncOperation asyncLoad = SceneManager.LoadSceneAsync(sceneIndex);
 
 		while (!asyncLoad.isDone)
 		{
@@ -78,7 +78,7 @@ public class Loader : MonoBehaviour {
 		thisUI = GetComponentInChildren<CanvasGroup>();
 	}
 
-	public void StartLoading(int a, int b)
+	public void StartLoading(int sceneIndex, int waitSeconds)
 	{
 		// Calls are ignored while IsLoading is true, so there is one coroutine and one music
 		// restart per load.
@@ -89,7 +89,7 @@ public class Loader : MonoBehaviour {
             // Stop before Play makes the clip restart from the beginning.
             source.Stop();
             source.Play();
-			StartCoroutine(Load(a, b));
+			StartCoroutine(Load(sceneIndex, waitSeconds));
 		}
 	}
 

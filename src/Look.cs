@@ -6,9 +6,9 @@ public class Look : MonoBehaviour
     float mouseY;
     float mouseX;
     float origSens;
-    float targetX;
+    float smoothPitch;
     float recoil;
-    float yVel;
+    float smoothYaw;
     // Use this for initialization
     void Start()
     {
@@ -23,13 +23,13 @@ public class Look : MonoBehaviour
         // value.
         origSens = sensitivity;
     }
-    public void SetYaw(float a)
+    public void SetYaw(float yaw)
     {
-        mouseX = a;
+        mouseX = yaw;
     }
-    public void SetRecoil(float a)
+    public void SetRecoil(float amount)
     {
-        recoil = a;
+        recoil = amount;
     }
     public void ResetSensitivity()
     {
@@ -40,7 +40,6 @@ public class Look : MonoBehaviour
     {
              if (Input.touchCount > 0)
             {
-                Touch[] myTouches = Input.touches;
                 for (int i = 0; i < Input.touchCount; i++)
                 {
                     //Make sure the finger is not touching the left side of the screen.
@@ -64,19 +63,19 @@ public class Look : MonoBehaviour
 
     void LookX()
     {
-        Quaternion currRot = Quaternion.Euler(transform.parent.transform.eulerAngles);
+        Quaternion currRot = Quaternion.Euler(transform.parent.eulerAngles);
         // Yaw is smoothed in two stages, first the value and then the rotation. It turns the
         // parent, while pitch turns this transform.
-        yVel = Mathf.Lerp(yVel, mouseX, Time.deltaTime * 30);
-        Quaternion targetRotation = Quaternion.Euler(new Vector3(0, yVel, 0));
-        transform.parent.transform.rotation = Quaternion.Lerp(currRot, targetRotation, Time.deltaTime * 20);
+        smoothYaw = Mathf.Lerp(smoothYaw, mouseX, Time.deltaTime * 30);
+        Quaternion targetRotation = Quaternion.Euler(new Vector3(0, smoothYaw, 0));
+        transform.parent.rotation = Quaternion.Lerp(currRot, targetRotation, Time.deltaTime * 20);
     }
 
     void LookY()
     {
         Quaternion currRot = Quaternion.Euler(transform.localEulerAngles);
-        targetX = Mathf.Lerp(targetX, mouseY, Time.deltaTime * 30);
-        Quaternion targetRotation = Quaternion.Euler(new Vector3(targetX, 0, 0));
+        smoothPitch = Mathf.Lerp(smoothPitch, mouseY, Time.deltaTime * 30);
+        Quaternion targetRotation = Quaternion.Euler(new Vector3(smoothPitch, 0, 0));
         transform.localRotation = Quaternion.Lerp(currRot, targetRotation, Time.deltaTime * 20);
         
     }

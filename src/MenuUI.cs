@@ -13,25 +13,25 @@ public class MenuUI : MonoBehaviour
     public RectTransform qualitySelecter;
     public GameObject[] backs,peeps;
     public GameObject CharacterScreen;
-    Animator ds;
+    Animator animator;
     private void Awake()
     {
-        ds = GetComponent<Animator>();
+        animator = GetComponent<Animator>();
     }
-    public void ShowSettings(bool a)
+    public void ShowSettings(bool show)
     {
         if (!Loader.Instance.IsLoading)
         {
             // Settings can't be opened or closed while a load is in progress.
-            ds.SetBool("ShowSettings",a);
+            animator.SetBool("ShowSettings",show);
             // Closing the panel is when the slider values are applied and saved.
-            if (!a)
+            if (!show)
             {
-                using (var jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
                 {
-                    using (var jc2 = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                    using (var activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
                     {
-                        jc2.Call("ShowAD2");
+                        activity.Call("ShowAD2");
                     }
                 }
                 ApplyResolution((int)ResSlider.value);
@@ -39,31 +39,31 @@ public class MenuUI : MonoBehaviour
             }
         }
     }
-    public void SetQuality(int a)
+    public void SetQuality(int level)
     {
-        // Menu level a (1..3) maps to Unity quality level a+5 (6..8). Any other value keeps dm and
-        // selectorPos at 0.
-        QualitySettings.SetQualityLevel(a+5);
-        float selectorPos=0, dm=0;
-        if(a==1)
+        // Menu level 1..3 maps to Unity quality level 6..8 (level+5). Any other value keeps
+        // drawDistance and selectorPos at 0.
+        QualitySettings.SetQualityLevel(level+5);
+        float selectorPos=0, drawDistance=0;
+        if(level==1)
         {
-            dm = 0.5f;
+            drawDistance = 0.5f;
             selectorPos = -187;
         }
-        else if(a==2)
+        else if(level==2)
         {
-            dm = 1;
+            drawDistance = 1;
             selectorPos = 12;
         }
-        else if(a==3)
+        else if(level==3)
         {
-            dm = 3;
+            drawDistance = 3;
             selectorPos = 208;
         }
         qualitySelecter.anchoredPosition3D = new Vector3(selectorPos, -68, 0);
-        ProgressManager.Instance.drawDistanceMultiplyer=dm;
-        ProgressManager.Instance.qualityLevel=a;
-        PlayerPrefs.SetInt(MyPlayerPrefs.Quality, a);
+        ProgressManager.Instance.drawDistanceMultiplyer=drawDistance;
+        ProgressManager.Instance.qualityLevel=level;
+        PlayerPrefs.SetInt(MyPlayerPrefs.Quality, level);
         // Changing the quality level replaces the shadow setting with that level's own, so the
         // saved shadow choice is applied again here.
         if(PlayerPrefs.GetInt(MyPlayerPrefs.Shadow, 1)==0)
@@ -76,7 +76,7 @@ public class MenuUI : MonoBehaviour
         }
     }
 
-    public void ApplyResolution(int a)
+    public void ApplyResolution(int size)
     {
         Vector2 res=ProgressManager.Instance.maxRes;
         // Screens taller than 1080 are capped to 1920x1080.
@@ -87,29 +87,29 @@ public class MenuUI : MonoBehaviour
         }
         // 1 gives half size and 2 gives three quarters. Any other value keeps the full size. For a
         // 1920x1080 screen, 1 gives 960x540 and 2 gives 1440x810.
-        if(a==1)
+        if(size==1)
         {
             res/=2;
         }
-        else if(a==2)
+        else if(size==2)
         {
             res/=4;
             res*=3;
         }
         // The float size is truncated to whole pixels.
         Screen.SetResolution((int)res.x,(int)res.y,true);
-        PlayerPrefs.SetInt(MyPlayerPrefs.Resolution, a);
+        PlayerPrefs.SetInt(MyPlayerPrefs.Resolution, size);
     }
 
-    public void ApplySensitivity(float a)
+    public void ApplySensitivity(float sensitivity)
     {
-        ProgressManager.Instance.sensitivity=a;
-        PlayerPrefs.SetFloat(MyPlayerPrefs.Sensitivity, a);
+        ProgressManager.Instance.sensitivity=sensitivity;
+        PlayerPrefs.SetFloat(MyPlayerPrefs.Sensitivity, sensitivity);
     }
 
-    private void SetShadow(bool a)
+    private void SetShadow(bool on)
     {
-        if(a)
+        if(on)
         {
             QualitySettings.shadows=ShadowQuality.HardOnly;
             PlayerPrefs.SetInt(MyPlayerPrefs.Shadow, 1);
@@ -119,7 +119,7 @@ public class MenuUI : MonoBehaviour
             QualitySettings.shadows=ShadowQuality.Disable;
             PlayerPrefs.SetInt(MyPlayerPrefs.Shadow, 0);
         }
-        ProgressManager.Instance.shadowStatus=a;
+        ProgressManager.Instance.shadowStatus=on;
     }
 
     public void SetShadows()
@@ -127,9 +127,9 @@ public class MenuUI : MonoBehaviour
         SetShadow(shadowTGL.isOn);
     }
 
-    private void SetFps(bool a)
+    private void SetFps(bool on)
     {
-        if(a)
+        if(on)
         {
             PlayerPrefs.SetInt(MyPlayerPrefs.FPS, 1);
         }
@@ -137,7 +137,7 @@ public class MenuUI : MonoBehaviour
         {
             PlayerPrefs.SetInt(MyPlayerPrefs.FPS, 0);
         }
-        ProgressManager.Instance.ShowFps=a;
+        ProgressManager.Instance.ShowFps=on;
     }
 
     private void Update()
@@ -157,9 +157,9 @@ public class MenuUI : MonoBehaviour
         SetFps(fpsToggle.isOn);
     }
 
-    private void SetSMK(bool a)
+    private void SetSMK(bool on)
     {
-        if(a)
+        if(on)
         {
             PlayerPrefs.SetInt(MyPlayerPrefs.SMK, 1);
         }
@@ -167,7 +167,7 @@ public class MenuUI : MonoBehaviour
         {
             PlayerPrefs.SetInt(MyPlayerPrefs.SMK, 0);
         }
-        ProgressManager.Instance.SMKs=a;
+        ProgressManager.Instance.SMKs=on;
     }
 
     public void SetSlowMoKills()
@@ -177,11 +177,11 @@ public class MenuUI : MonoBehaviour
 
     public void Pro()
     {
-        using (var jc=new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (var unityPlayer=new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (var jc2=jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (var activity=unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
             {
-                jc2.Call("OpenP");
+                activity.Call("OpenP");
             }
         }
     }
@@ -189,11 +189,11 @@ public class MenuUI : MonoBehaviour
     public void OpenCharSelectionMenu()
     {
         // Do ads
-        using (var jc=new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (var unityPlayer=new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (var jc2=jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (var activity=unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
             {
-                jc2.Call("ShowAD");
+                activity.Call("ShowAD");
             }
         }
         CharacterScreen.SetActive(true);
@@ -201,11 +201,11 @@ public class MenuUI : MonoBehaviour
 
     public void Play()
     {
-        using (var jc=new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (var unityPlayer=new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (var jc2=jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (var activity=unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
             {
-                jc2.Call("ShowAD2");
+                activity.Call("ShowAD2");
             }
         }
         ProgressManager.Instance.LoadGameScene();
@@ -215,11 +215,11 @@ public class MenuUI : MonoBehaviour
     {
         if (!Loader.Instance.IsLoading)
         {
-            using (var jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (var unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                using (var jc2 = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+                using (var activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
-                    jc2.Call("U3DToAndroidExit");
+                    activity.Call("U3DToAndroidExit");
                 }
             }
         }
@@ -282,11 +282,11 @@ public class MenuUI : MonoBehaviour
         Time.timeScale=1;
         // This lets ShowSettings and Exit respond again.
         Loader.Instance.IsLoading=false;
-        using (var jc=new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (var unityPlayer=new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (var jc2=jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (var activity=unityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
             {
-                jc2.Call("ShowBanner");
+                activity.Call("ShowBanner");
             }
         }
     }
