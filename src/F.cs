@@ -26,18 +26,18 @@ public static class F
     public static Component GetTopmostParentComponent<T>(Transform transform)
         where T : Component
     {
-        Component temp = null;
+        Component topmost = null;
 
         while (transform.parent != null)
         {
             if (transform.parent.GetComponent<T>() != null)
             {
-                temp = transform.parent.GetComponent<T>();
+                topmost = transform.parent.GetComponent<T>();
             }
 
             transform = transform.parent;
         }
 
-        return temp;
+        return topmost;
     }
 }

@@ -233,8 +233,7 @@ public class Inventory : MonoBehaviour {
 		}
 		for (int i = 0; i < guns.Length; i++) {
 			gs.boughtGuns [i] = guns [i].bought;
-			int ammotemp= RealGuns [i].ammo + RealGuns [i].loadedBullets;
-			gs.ammo[i]=ammotemp;
+			gs.ammo[i] = RealGuns [i].ammo + RealGuns [i].loadedBullets;
 		}
 		bf.Serialize (file, gs);
 		file.Close ();
@@ -255,8 +254,7 @@ public class Inventory : MonoBehaviour {
 		}
 		for (int i = 0; i < guns.Length; i++) {
 			gs.boughtGuns [i] = guns [i].bought;
-			int ammotemp= RealGuns [i].ammo + RealGuns [i].loadedBullets;
-			gs.ammo[i]=ammotemp;
+			gs.ammo[i] = RealGuns [i].ammo + RealGuns [i].loadedBullets;
 		}
 		bf.Serialize (file, gs);
 		file.Close ();

@@ -64,12 +64,12 @@ public class ManAI : MonoBehaviour
             // first choice. Rolls 0–14 duck (15%), 15–59 run (45%), 60–99 fight back (40%).
             if (health == 100)
             {
-                int c = UnityEngine.Random.Range(0, 100);
-                if (c < 15)
+                int roll = UnityEngine.Random.Range(0, 100);
+                if (roll < 15)
                 {
                     Duck();
                 }
-                else if (c < 60)
+                else if (roll < 60)
                 {
                     Run();
                 }
@@ -142,17 +142,17 @@ public class ManAI : MonoBehaviour
         // Stationary pedestrians (walkSpeed 0) keep their pose animation and get no walk style.
         if (walkSpeed != 0f)
         {
-            // Int Range excludes the max, so num is 1, 2 or 3; 2 and 3 also set the agent to 2.5,
+            // Int Range excludes the max, so style is 1, 2 or 3; 2 and 3 also set the agent to 2.5,
             // and 2 starts the happy song.
-            int num = UnityEngine.Random.Range(1, 4);
-            animator.SetInteger("Walk", num);
-            if (num == 2)
+            int style = UnityEngine.Random.Range(1, 4);
+            animator.SetInteger("Walk", style);
+            if (style == 2)
             {
                 agent.speed = 2.5f;
                 audioSource.clip = AudioManager.Instance.happySong;
                 audioSource.Play();
             }
-            else if (num == 3)
+            else if (style == 3)
             {
                 agent.speed = 2.5f;
             }
@@ -453,12 +453,12 @@ public class ManAI : MonoBehaviour
         {
             if (health == 100)
             {
-                int num = UnityEngine.Random.Range(0, 100);
-                if (num < 15)
+                int roll = UnityEngine.Random.Range(0, 100);
+                if (roll < 15)
                 {
                     Duck();
                 }
-                else if (num < 60)
+                else if (roll < 60)
                 {
                     Run();
                 }
@@ -732,8 +732,7 @@ public class ManAI : MonoBehaviour
     void Run()
     {
         // Gives 1 or 2, firing "Run1" or "Run2".
-        int num = UnityEngine.Random.Range(1, 3);
-        animator.SetTrigger("Run" + num);
+        animator.SetTrigger("Run" + UnityEngine.Random.Range(1, 3));
         agent.speed = runSpeed;
     }
 
@@ -767,8 +766,7 @@ public class ManAI : MonoBehaviour
 
     void Run2()
     {
-        int num = UnityEngine.Random.Range(1, 3);
-        animator.SetTrigger("Run" + num);
+        animator.SetTrigger("Run" + UnityEngine.Random.Range(1, 3));
         agent.speed = runSpeed;
     }
 
@@ -846,15 +844,15 @@ public class ManAI : MonoBehaviour
     {
         if (walkSpeed != 0f)
         {
-            int num = UnityEngine.Random.Range(1, 4);
-            animator.SetInteger("Walk", num);
-            if (num == 2)
+            int style = UnityEngine.Random.Range(1, 4);
+            animator.SetInteger("Walk", style);
+            if (style == 2)
             {
                 agent.speed = 2.5f;
                 audioSource.clip = AudioManager.Instance.happySong;
                 audioSource.Play();
             }
-            else if (num == 3)
+            else if (style == 3)
             {
                 agent.speed = 2.5f;
             }
@@ -896,7 +894,7 @@ public class ManAI : MonoBehaviour
         Debug.Log(agent.isOnNavMesh + "�Ƕ��ڵ����ϣ�����������");
         if (IsPolice && agent.isActiveAndEnabled && agent.isStopped)
         {
-            base.transform.rotation = Quaternion.Lerp(base.transform.rotation, Quaternion.Euler(TargetRotation), Time.deltaTime * 8f);
+            transform.rotation = Quaternion.Lerp(transform.rotation, Quaternion.Euler(TargetRotation), Time.deltaTime * 8f);
         }
     }
 
@@ -1003,14 +1001,14 @@ public class ManAI : MonoBehaviour
 
     public void GetObjectInView()
     {
-        int num = 15;
+        int range = 15;
         // Only within 15 units: a ray from 1.5 units up along the facing must first hit a
         // Player-tagged collider.
-        if (GameManager.Instance.DistanceFromPlayer(transform.position) < num)
+        if (GameManager.Instance.DistanceFromPlayer(transform.position) < range)
         {
             Vector3 origin = transform.position + Vector3.up * 1.5f;
             RaycastHit hitInfo;
-            if (Physics.Raycast(origin, transform.forward, out hitInfo, num) && hitInfo.collider.tag == "Player")
+            if (Physics.Raycast(origin, transform.forward, out hitInfo, range) && hitInfo.collider.tag == "Player")
             {
                 CheckIfWantingToTalk();
             }
@@ -1019,12 +1017,12 @@ public class ManAI : MonoBehaviour
 
     public void GetObjectInView2()
     {
-        int num = 15;
-        if (GameManager.Instance.DistanceFromPlayer(transform.position) < num)
+        int range = 15;
+        if (GameManager.Instance.DistanceFromPlayer(transform.position) < range)
         {
             Vector3 origin = transform.position + Vector3.up * 1.5f;
             RaycastHit hitInfo;
-            if (Physics.Raycast(origin, transform.forward, out hitInfo, num) && hitInfo.collider.tag == "Player")
+            if (Physics.Raycast(origin, transform.forward, out hitInfo, range) && hitInfo.collider.tag == "Player")
             {
                 CheckIfWantingToTalk();
             }
@@ -1172,10 +1170,10 @@ public class ManAI : MonoBehaviour
             if (IsPolice)
             {
                 // The Car-tagged collider must have a parent carrying a Rigidbody, or this throws.
-                Vector3 vector = other.transform.parent.GetComponent<Rigidbody>().velocity;
+                Vector3 velocity = other.transform.parent.GetComponent<Rigidbody>().velocity;
                 // Police ignore cars moving under 2 units per second, so a slow nudge does not
                 // kill them; civilians die on any contact.
-                if (vector.magnitude < 2f)
+                if (velocity.magnitude < 2f)
                 {
                     return;
                 }
@@ -1187,20 +1185,20 @@ public class ManAI : MonoBehaviour
             }
             // A kill counts as player-caused when the car has no FollowAI and is
             // GameManager.carToDrive, or when its FollowAI is disabled.
-            bool flag = false;
+            bool playerCaused = false;
             if (followAI == null)
             {
-                if (GameManager.Instance.carToDrive != null && GameManager.Instance.carToDrive.gameObject == other.transform.parent.transform.gameObject)
+                if (GameManager.Instance.carToDrive != null && GameManager.Instance.carToDrive.gameObject == other.transform.parent.gameObject)
                 {
-                    flag = true;
+                    playerCaused = true;
                 }
             }
             else
             {
-                flag = (!followAI.enabled);
+                playerCaused = !followAI.enabled;
             }
             // Car hits pass no impulse and no foot.
-            Die(Vector3.zero, flag, false);
+            Die(Vector3.zero, playerCaused, false);
             AudioManager.Instance.PlayRandomCarAHit();
         }
     }
@@ -1266,8 +1264,8 @@ public class ManAI : MonoBehaviour
         {
             if (IsPolice)
             {
-                Vector3 vector = other.transform.parent.GetComponent<Rigidbody>().velocity;
-                if (vector.magnitude < 2f)
+                Vector3 velocity = other.transform.parent.GetComponent<Rigidbody>().velocity;
+                if (velocity.magnitude < 2f)
                 {
                     return;
                 }
@@ -1277,19 +1275,19 @@ public class ManAI : MonoBehaviour
             {
                 followAI = other.transform.parent.GetComponent<FollowAI>();
             }
-            bool flag = false;
+            bool playerCaused = false;
             if (followAI == null)
             {
-                if (GameManager.Instance.carToDrive != null && GameManager.Instance.carToDrive.gameObject == other.transform.parent.transform.gameObject)
+                if (GameManager.Instance.carToDrive != null && GameManager.Instance.carToDrive.gameObject == other.transform.parent.gameObject)
                 {
-                    flag = true;
+                    playerCaused = true;
                 }
             }
             else
             {
-                flag = (!followAI.enabled);
+                playerCaused = !followAI.enabled;
             }
-            Die(Vector3.zero, flag, false);
+            Die(Vector3.zero, playerCaused, false);
             AudioManager.Instance.PlayRandomCarAHit();
         }
     }

@@ -89,9 +89,9 @@ public class PropertyDealer : MonoBehaviour {
 
 	}
 
-	void scale(GameObject gg) {
-		if (gg != null)
-			gg.transform.localScale = new Vector3 (0.25f, 0.25f, 0.25f);
+	void scale(GameObject target) {
+		if (target != null)
+			target.transform.localScale = new Vector3 (0.25f, 0.25f, 0.25f);
 	}
 	void UnscaleProp() {
 		if (prop != null)

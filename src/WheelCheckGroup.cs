@@ -13,11 +13,11 @@ public class WheelCheckGroup{
 	public void Setup(){
 		// Setup and Activate both set every contact flag to true; null arrays throw here, and an
 		// empty array leaves nothing to do.
-		foreach(Wheel t1 in wheels){
-			t1.getContact=true;
+		foreach(Wheel wheel in wheels){
+			wheel.getContact=true;
 		}
-		foreach(HoverWheel t2 in hoverWheels){
-			t2.getContact=true;
+		foreach(HoverWheel hoverWheel in hoverWheels){
+			hoverWheel.getContact=true;
 		}
 	}
 	
@@ -25,33 +25,33 @@ public class WheelCheckGroup{
 	//Method to deactivate the group of wheels when needed
 	public void Deactivate(){
 		// Deactivate and Reset are identical, both clearing every contact flag in the group.
-		foreach(Wheel t1 in wheels){
-			t1.getContact=false;
+		foreach(Wheel wheel in wheels){
+			wheel.getContact=false;
 		}
-		foreach(HoverWheel t2 in hoverWheels){
-			t2.getContact=false;
+		foreach(HoverWheel hoverWheel in hoverWheels){
+			hoverWheel.getContact=false;
 		}
 	}
 	
 	
 	//Method to activate the group of wheels when needed
 	public void Activate(){
-		foreach(Wheel t1 in wheels){
-			t1.getContact=true;
+		foreach(Wheel wheel in wheels){
+			wheel.getContact=true;
 		}
-		foreach(HoverWheel t2 in hoverWheels){
-			t2.getContact=true;
+		foreach(HoverWheel hoverWheel in hoverWheels){
+			hoverWheel.getContact=true;
 		}
 	}
 	
 	
 	//Reset method that resets the states of the wheels in this group
 	public void Reset(){
-		foreach(Wheel t1 in wheels){
-			t1.getContact=false;
+		foreach(Wheel wheel in wheels){
+			wheel.getContact=false;
 		}
-		foreach(HoverWheel t2 in hoverWheels){
-			t2.getContact=false;
+		foreach(HoverWheel hoverWheel in hoverWheels){
+			hoverWheel.getContact=false;
 		}
 	}
 	
