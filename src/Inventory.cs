@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
-using UnityEngine.SocialPlatforms;
-using DoozyUI;
 public class Inventory : MonoBehaviour {
 
 	public static Inventory Instance;
