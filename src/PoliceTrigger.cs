@@ -6,18 +6,18 @@ using UnityEngine;
 /// </summary>
 public class PoliceTrigger : MonoBehaviour
 {
-	private ManAI police;
+	private ManAI person;
 
 	private void Awake()
 	{
-		police = transform.parent.GetComponent<ManAI>();
+		person = transform.parent.GetComponent<ManAI>();
 	}
 
 	private void OnTriggerEnter(Collider other)
 	{
 		if (other.tag == "Player")
 		{
-			police.StartHitting();
+			person.StartHitting();
 		}
 	}
 
@@ -25,7 +25,7 @@ public class PoliceTrigger : MonoBehaviour
 	{
 		if (other.tag == "Player")
 		{
-			police.StopHitting();
+			person.StopHitting();
 		}
 	}
 }
